@@ -1,0 +1,26 @@
+using System;
+using System.Windows.Forms;
+
+namespace CyvoVia
+{
+    /// <summary>
+    /// Base for stepper motor drivers. Each command names its motor by a byte address. Subclasses
+    /// supply the bus protocol; this class adds no behaviour.
+    /// </summary>
+    abstract class AbstractMoto : Utils.AbstractDeviceClass
+    {
+        public AbstractMoto(string type) : base(type)
+        {
+        }
+
+        public abstract bool motoRunSync(byte moto_addr, MOTO_DIR dir, uint pulses, int timeout);
+        public abstract bool motoRunAsync(byte moto_addr, MOTO_DIR dir, uint pulses);
+        public abstract int getMotoState(byte moto_addr);
+        public abstract bool motoStop(byte moto_addr);
+        public abstract bool setPWMPeriod(UInt16 period);
+        public abstract bool motoRunToOrignPos(byte moto);
+        public abstract bool motoRunToTermination(byte moto);
+        public abstract bool getSwitchState(byte moto, byte dir, out byte state);
+
+    }
+}
