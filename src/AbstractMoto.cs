@@ -3,6 +3,13 @@ using System.Windows.Forms;
 
 namespace CyvoVia
 {
+    //电机运动方向，1 向前（终点方向），0 向后（原点方向）//
+    enum MOTO_DIR : byte
+    {
+        MOTO_DIR_DOWN = 0,
+        MOTO_DIR_UP = 1
+    }
+
     /// <summary>
     /// Base for stepper motor drivers. Each command names its motor by a byte address. Subclasses
     /// supply the bus protocol; this class adds no behaviour.

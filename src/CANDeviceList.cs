@@ -5,7 +5,7 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using static Tof16xcan_device_class;
+using static CyvoVia.Tof16xcan_device_class;
 
 namespace CyvoVia
 {

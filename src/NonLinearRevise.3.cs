@@ -6,7 +6,6 @@ using System.Security.Policy;
 using System.Threading;
 using System.Windows.Forms;
 using CyvoVia;
-using static CyvoVia.Tof16xDev;
 using System.Diagnostics;
 using System.IO;
 using static System.Net.Mime.MediaTypeNames;
@@ -14,7 +13,6 @@ using System.Windows.Forms.DataVisualization.Charting;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Serialization.Json;
 using System.Xml.Linq;
-using Library;
 using System.Runtime.Remoting.Messaging;
 
 namespace CyvoVia
@@ -210,7 +208,7 @@ namespace CyvoVia
                 // Convert the start position from cm to motor pulses, using the same 10000 per 3
                 // cm rule as the step size.
                 UInt32 start_position = (UInt32)(moto_start_pos / 3.0 * 10000);
-                motodevObj.motoRunAsync(moto_addr, MOTO_DIR.DIR_UP, start_position);
+                motodevObj.motoRunAsync(moto_addr, MOTO_DIR.MOTO_DIR_UP, start_position);
                 // Busy-waits until the motor reports idle (0). The stop flag is polled on each
                 // pass, so the wait can be aborted.
                 while (motodevObj.getMotoState(moto_addr) != 0)//switch2 of motor dir
@@ -343,7 +341,7 @@ namespace CyvoVia
                     // run, where the verify pass begins.
                     if (j != moto_step)
                     {
-                        motodevObj.motoRunAsync(moto_addr, MOTO_DIR.DIR_UP, moto_perstep_pwm);
+                        motodevObj.motoRunAsync(moto_addr, MOTO_DIR.MOTO_DIR_UP, moto_perstep_pwm);
                         while (motodevObj.getMotoState(moto_addr) != 0)
                         {
                             updateStatusWordInDelegate4(7, 0, 0);
@@ -469,7 +467,7 @@ namespace CyvoVia
                     {
                         // Each move down is two steps. From j = 2 it is one step, because the next
                         // sample is the forced j = 1.
-                        motodevObj.motoRunAsync(moto_addr, MOTO_DIR.DIR_DOWN, (j == 2)?moto_perstep_pwm: moto_perstep_pwm*2);
+                        motodevObj.motoRunAsync(moto_addr, MOTO_DIR.MOTO_DIR_DOWN, (j == 2)?moto_perstep_pwm: moto_perstep_pwm*2);
                         while (motodevObj.getMotoState(moto_addr) != 0)
                         {
                             updateStatusWordInDelegate4(7, 0, 0);

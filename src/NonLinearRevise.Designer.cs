@@ -392,7 +392,7 @@ namespace CyvoVia
                 }
 
                 uint distancetemp = (uint)(moto_start_pos / 3d * 10000d);
-                motodevObj.motoRunAsync(moto_addr, MOTO_DIR.DIR_UP, distancetemp);
+                motodevObj.motoRunAsync(moto_addr, MOTO_DIR.MOTO_DIR_UP, distancetemp);
                 while (motodevObj.getMotoState(moto_addr) != 0)
                 {
                     updateStatusWordInDelegate4(STATUS_ENUM.STATUS_MOVETO_STARTPOS, 0, 0);
@@ -457,7 +457,7 @@ namespace CyvoVia
                     }
                     if (step_count != moto_step)
                     {
-                        motodevObj.motoRunAsync(moto_addr, MOTO_DIR.DIR_UP, moto_perstep_pwm);
+                        motodevObj.motoRunAsync(moto_addr, MOTO_DIR.MOTO_DIR_UP, moto_perstep_pwm);
                         while (motodevObj.getMotoState(moto_addr) != 0)
                         {
                             updateStatusWordInDelegate4(STATUS_ENUM.STATUS_MOVING, 0, 0);
