@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Utils;
+using Xunit;
+
+namespace CyvoVia.Tests
+{
+    public class DeviceTests : InterfaceObserver
+    {
+        static readonly byte[] StopSampleCmd = { 0x0A, 0x30, 0x01, 0, 0, 0, 0, 0, 0xBC, 0x6F };
+        List<ISubjectEventArgs> events = new List<ISubjectEventArgs>();
+
+        public void newEventHandler(ISubjectEventArgs e) { events.Add(e); }
+
+        /// <summary>A UART sensor built as TransportConfig builds it, answering StopSample.</summary>
+        static Tof16xuart_device_Class UartSensor(TestTransport t)
+        {
+            Unpack unpack = new Unpack();
+            unpack.setCRCObject(new CRCClass());
+            Tof16xuart_device_Class dev = new Tof16xuart_device_Class("16xuart_device");
+            dev.setTransportObj(t);
+            dev.setUnpackObj(unpack);
+            return dev;
+        }
+
+        [Fact]
+        public void UartConnectProbesTwiceAndStreamedSampleReachesObserver()
+        {
+            TestTransport t = new TestTransport { Answer = w => w[1] == 0x30 ? TestTransport.UartReply(0x01) : null };
+            Tof16xuart_device_Class dev = UartSensor(t);
+            Assert.True(dev.connect());
+            Assert.Equal(2, t.Written.Count);
+            Assert.Equal(StopSampleCmd, t.Written[0]);
+
+            dev.addObserver(this, ISubjectEvent.ISubject_Event_DataRecvd);
+            dev.setEnableNotify(true);
+            byte[] frame = TestTransport.UartReply(TestTransport.Sample(1234));
+            t.Push(new ArraySegment<byte>(frame, 0, 6).ToArray());
+            t.Push(new ArraySegment<byte>(frame, 6, frame.Length - 6).ToArray());
+            ISubjectEventArgs e = Assert.Single(events);
+            Assert.Equal(1, e.rid);
+            Assert.Equal(1.234f, ((Tof16xcan_device_class.SampleDataTypeDef)e.data).distance, 3);
+        }
+
+        [Fact]
+        public void UartConnectFailsWithoutAnswerAndReplyWithWrongCrcIsRefused()
+        {
+            TestTransport t = new TestTransport();
+            Assert.False(UartSensor(t).connect());
+
+            byte[] bad = TestTransport.UartReply(TestTransport.Sample(1000));
+            bad[bad.Length - 1] ^= 0xFF;
+            t = new TestTransport { Answer = w => w[1] == 0x30 ? TestTransport.UartReply(0x01) : w[1] == 0x22 ? bad : null };
+            Tof16xuart_device_Class dev = UartSensor(t);
+            Assert.True(dev.connect());
+            Tof16xcan_device_class.SampleDataTypeDef data;
+            Assert.False(dev.SingleShot(out data));
+        }
+
+        [Fact]
+        public void CanSearchFillsDeviceListFromReplies()
+        {
+            TestTransport t = new TestTransport();
+            t.Answer = w => w[0] == 0xF0 && w[1] == 0xFF
+                ? Concat(TestTransport.CanRecord(0x123, 0x30, 0xFF, 0, 0x01), TestTransport.CanRecord(0x45, 0x70, 0xFF, 0, 0x01))
+                : null;
+            t.connect();
+            Tof16xcan_device_class dev = new Tof16xcan_device_class("16xcan_device");
+            dev.setTransportObj(t);
+            Assert.Equal(2, dev.Search_CAN_Connect_Sensor());
+            Assert.Equal(3, dev.Select_sensor_device_list_info[0].sensor_id);
+            Assert.Equal(0x123u, dev.Select_sensor_device_list_info[0].frame_id);
+            Assert.Equal(7, dev.Select_sensor_device_list_info[1].sensor_id);
+            Assert.Equal(0x45u, dev.Select_sensor_device_list_info[1].frame_id);
+            Assert.Equal(Tof16xcan_device_class.CANFrameTypeDef.STANDARD_FRAME, dev.Select_sensor_device_list_info[1].frame_type);
+        }
+
+        [Fact]
+        public void MotoConnectChecksDeviceIdThroughFraming()
+        {
+            foreach (ushort id in new ushort[] { 21047, 1234 })
+            {
+                TestTransport t = new TestTransport { Answer = w => MotoFrame(w[3], 0, w[5], (byte)id, (byte)(id >> 8)) };
+                Moto_device moto = new Moto_device("");
+                moto.setTransportObj(t);
+                Assert.Equal(id == 21047, moto.connect());
+                Assert.Equal(new byte[] { 0xF6, 0x6F, 3, 0, 0, 1 }, new ArraySegment<byte>(t.Written[0], 0, 6).ToArray());
+            }
+        }
+
+        static byte[] MotoFrame(params byte[] payload)
+        {
+            ushort crc = CRC16Util.CRC16_CCITT_Cal(payload, 0, payload.Length);
+            return Concat(new byte[] { 0xF6, 0x6F, (byte)payload.Length }, payload, new byte[] { (byte)crc, (byte)(crc >> 8), 0x6F, 0xF6 });
+        }
+
+        static byte[] Concat(params byte[][] parts)
+        {
+            List<byte> all = new List<byte>();
+            foreach (byte[] p in parts) all.AddRange(p);
+            return all.ToArray();
+        }
+    }
+}
