@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace CyvoVia
 {
-    //电机运动方向，1 向前（终点方向），0 向后（原点方向）//
+    //电机运动方向：UP 离开终点开关（非线性校正的起点）方向，DOWN 相反//
     enum MOTO_DIR : byte
     {
         MOTO_DIR_DOWN = 0,

@@ -98,7 +98,6 @@ namespace CyvoVia
 				sp.ErrorReceived += Sp_ErrorReceived;
 				sp.ReadTimeout = 100;
 				sp.ReadBufferSize = 5 * 1024 * 1024;
-				sp.ParityReplace = 0;
 				sp.Open();
 				thread_t = new System.Threading.Thread(SpRecvThreadCallBack);
 				thread_t.IsBackground = true;

@@ -102,8 +102,11 @@ namespace CyvoVia
 			{
 				try
 				{
+					//Mono下端口挂断时Read返回0（无数据时抛出超时）//
 					int len = port.Read(t_buff, 0, t_buff.Length);
-					if (len > 0)
+					if (len == 0)
+						throw new System.IO.IOException();
+					else
 					{
 						byte[] data = new byte[len];
 						Array.Copy(t_buff, data, len);

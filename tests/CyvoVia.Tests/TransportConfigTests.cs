@@ -49,13 +49,14 @@ namespace CyvoVia.Tests
             try
             {
                 form.Show();
-                var notes = TestUi.WhileModal(
+                var notes = new System.Collections.Generic.List<string>();
+                TestUi.WhileModal(
                     () => TestUi.Call(form, "FrmTConfig_KeyDown", form, new KeyEventArgs(Keys.Alt | Keys.F12)),
                     f =>
                     {
                         TestUi.Get<TextBox>(f, "tb_password").Text = password;
-                        TestUi.Get<Button>(f, "bt_ok").PerformClick();
-                        if (f.Visible) TestUi.Get<Button>(f, "bt_cancel").PerformClick();
+                        TestUi.WhileModal(() => TestUi.Call(f, "bt_ok_Click", f, System.EventArgs.Empty)).ForEach(notes.Add);
+                        if (f.Visible) f.Close();
                     });
                 Assert.Equal(unlocked, global.isSuperuser);
                 Assert.Equal(unlocked, TestUi.Get<ToolStripMenuItem>(form, "tsm_NonLinearRevise").Available);
