@@ -553,7 +553,7 @@ namespace CyvoVia
                         motoisconnct = true;
                         assign_moto_port_str = ports_tmp[count];
                         assign_moto_port_str_temp = assign_moto_port_str;
-                        cb_motoport.Text = cb_motoport.Items[count].ToString();
+                        cb_motoport.Text = ports_tmp[count];
                         break;
                     }
                 }
@@ -902,7 +902,7 @@ namespace CyvoVia
                         // Otherwise the first port is selected.
                         if (ports_tmp[i] == assign_moto_port_str_temp)
                         {
-                            cb_motoport.Text = cb_motoport.Items[i].ToString();
+                            cb_motoport.Text = ports_tmp[i];
                             isassign = true;
                         }
 
