@@ -146,7 +146,7 @@ namespace CyvoVia
                         motoisconnect = true;
                         assign_moto_port_str = portsList[m];     //记录连接成功的串口
                         assign_moto_port_str_temp = assign_moto_port_str;//记录连接成功的串口临时变量
-                        cb_motoport.Text = cb_motoport.Items[m].ToString();
+                        cb_motoport.Text = portsList[m];
                         break;
                     }
                 }

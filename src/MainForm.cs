@@ -252,7 +252,7 @@ namespace CyvoVia
             global.formGuideRailControl_exist = true;
             GuideRailControl guiderail = new GuideRailControl();
             guiderail.WindowState = global.formGuideRailControl_windowstate;
-            guiderail.Show();
+            guiderail.Show(this);
         }
 
         private void tsm_saveuser_Click(object sender, EventArgs e)
