@@ -95,6 +95,7 @@ namespace CyvoVia
 			try
 			{
 				bConnect = false;
+				sp.ErrorReceived -= Sp_ErrorReceived;
 				sp.ErrorReceived += Sp_ErrorReceived;
 				sp.ReadTimeout = 100;
 				sp.ReadBufferSize = 5 * 1024 * 1024;
@@ -283,7 +284,7 @@ namespace CyvoVia
 				return 0;
 
 			// Polls in 5 ms steps. On timeout, len shrinks to whatever is buffered, which may be
-			// 0.
+			// 0, but never grows past the length asked for.
 			while (R_FIFO.GetDataCount() < len && timeout_ms > 0)
 			{
 				timeout_ms -= 5;
@@ -291,7 +292,7 @@ namespace CyvoVia
 			}
 
 			if (timeout_ms <= 0)
-				len = R_FIFO.GetDataCount();
+				len = Math.Min(len, R_FIFO.GetDataCount());
 
 			R_FIFO.ReadBuffer(r_buff, pos, len);
 			R_FIFO.Clear(len);
@@ -393,10 +394,9 @@ namespace CyvoVia
 			}
 			catch (Exception ex)
 			{
-
+				// The port was lost or a write threw partway, so nothing counts as sent.
+				return 0;
 			}
-			// len is returned even when the port is lost or a write throws partway, because all
-			// exceptions are swallowed.
 			return len;
 		}
 
@@ -459,8 +459,15 @@ namespace CyvoVia
 		public override void getTransportPara(out object ParaObj)
 		{
 			can_conf_t can_cfg = new can_conf_t();
-			// Only the port name is returned; the timing and msgID fields stay at their defaults.
 			can_cfg.portName = sp.PortName;
+			// The timing and msgID fields are those last set, so they can be set back unchanged.
+			if (CanPortConfig != null)
+			{
+				can_cfg.tBS1 = CanPortConfig.tBS1;
+				can_cfg.tBS2 = CanPortConfig.tBS2;
+				can_cfg.BRP = CanPortConfig.BRP;
+				can_cfg.msgID = CanPortConfig.msgID;
+			}
 			ParaObj = can_cfg;
 		}
 	}

@@ -288,21 +288,26 @@ namespace CyvoVia
                 return false;
 
             // Zero timeout polls every 10 ms with no limit until the state reads 0. A failed read
-            // returns -1 and keeps the loop going.
+            // returns -1 and ends the wait as a failure.
+            int state;
             if (timeout == 0)
             {
-                while (getMotoState(moto) != 0)
+                while ((state = getMotoState(moto)) != 0)
                 {
+                    if (state == -1)
+                        return false;
                     System.Threading.Thread.Sleep(10);
                 }
             }
             else
             {
-                // The timeout is counted down in 5 ms steps and ignores the time spent in each
-                // state query. Running out still returns true.
-                while ((getMotoState(moto) != 0) && (timeout > 0))
+                // The timeout is a deadline that includes the time spent in each state query.
+                // Running out before the state reads 0 returns false.
+                DateTime deadline = DateTime.Now.AddMilliseconds(timeout);
+                while (getMotoState(moto) != 0)
                 {
-                    timeout = timeout - 5;
+                    if (DateTime.Now >= deadline)
+                        return false;
                     System.Threading.Thread.Sleep(5); ;
                 }
             }

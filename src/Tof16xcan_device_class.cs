@@ -253,8 +253,9 @@ namespace CyvoVia
                     this.R_CAN_FIFO.WriteBuffer(e.arg, 0, e.count);
 
                     // The header of the first record plus its first two data bytes (6 bytes) are
-                    // enough to decide whether this is the start of a measurement pair.
-                    if (R_CAN_FIFO.GetDataCount() > 6)
+                    // enough to decide whether this is the start of a measurement pair. Every
+                    // record buffered by this event is scanned before it returns.
+                    while (R_CAN_FIFO.GetDataCount() > 6)
                     {
                         this.R_CAN_FIFO.ReadBuffer(buff, 0, 6);
                         // Standard ID example: header[2]=0x20 and header[3]=0x01 give
@@ -271,11 +272,13 @@ namespace CyvoVia
                             // A mismatch drops only these 6 bytes, so the scan moves forward
                             // through the buffer and can land on a record boundary again later.
                             this.R_CAN_FIFO.Clear(6);
-                            return;
+                            continue;
                         }
                         // If the complete 24-byte pair has not arrived yet, nothing is consumed.
                         // The check is retried on the next data event.
-                        if (R_CAN_FIFO.GetDataCount() > 24)
+                        if (R_CAN_FIFO.GetDataCount() < 24)
+                            break;
+                        else
                         {
                             this.R_CAN_FIFO.ReadBuffer(buff, 0, 24);
                             this.R_CAN_FIFO.Clear(24);
@@ -354,6 +357,8 @@ namespace CyvoVia
                 return false;
             if (this.transportObj.connect() == true && devIsOnline() == true)
             {
+                // Removed first, so a second connect does not subscribe the handler twice.
+                this.transportObj.TransportEvent -= new AbstractTransportClass.TransportEventHandler_Delegate(TransportObj_can_TransportEvent);
                 this.transportObj.TransportEvent += new AbstractTransportClass.TransportEventHandler_Delegate(TransportObj_can_TransportEvent);
 
                 if (enableNotify)
@@ -521,15 +526,15 @@ namespace CyvoVia
             buff[2] = 0x00;
             buff[3] = 0xB0;
 
-            // Drains up to 20 stale records at 200 ms each. If records are still arriving after 21
-            // reads, the bus is treated as busy (for example, sensors are streaming) and 0 is
-            // returned without sending the search.
+            // Drains up to 20 stale records at 200 ms each. If a 21st record arrives, the bus is
+            // treated as busy (for example, sensors are streaming) and 0 is returned without
+            // sending the search.
             int flush_cnt = 0;
             do
             {
                 flush_cnt++;
-            } while ((CanReadData(out_buff, 0, 12, 200) == 12) && (flush_cnt < 21));
-            if (flush_cnt > 20)
+            } while ((CanReadData(out_buff, 0, 12, 200) == 12) && (flush_cnt < 22));
+            if (flush_cnt > 21)
             {
                 return search_sensor_num;
             }

@@ -21,61 +21,64 @@ namespace CyvoVia
             if (e.e_type == TransportEventType.Transport_Event_DataRecvd)
             {
                 R_UART_FIFO.WriteBuffer((byte[])e.arg, 0, e.count);
-                if (R_UART_FIFO.GetDataCount() < 2) return;
-                // read head
-                R_UART_FIFO.ReadBuffer(recvd_data, 0, 2);
-                // The second byte is the payload length, and only a length of 13 is accepted as a
-                // frame. On any other pair, dropping one byte lets the scan resync on the next
-                // start byte instead of losing a whole frame.
-                if (recvd_data[0] != PACKET_START || recvd_data[1] != 13)
+                // Every frame buffered by this event is taken before it returns.
+                while (R_UART_FIFO.GetDataCount() >= 2)
                 {
-                    R_UART_FIFO.Clear(1);
-                    return;
-                }
-                ushort data_len = (ushort)(recvd_data[1]);
-                // Waits until the full payload is buffered. The two header bytes were only peeked,
-                // so the count still includes them. A partial frame stays in the FIFO for the next
-                // receive event.
-                if (R_UART_FIFO.GetDataCount() < data_len + 2) return;
-                // read payload
-                R_UART_FIFO.Clear(2);
-                R_UART_FIFO.ReadBuffer(recvd_data, 0, data_len);
-                R_UART_FIFO.Clear(data_len);
+                    // read head
+                    R_UART_FIFO.ReadBuffer(recvd_data, 0, 2);
+                    // The second byte is the payload length, and only a length of 13 is accepted as a
+                    // frame. On any other pair, dropping one byte lets the scan resync on the next
+                    // start byte instead of losing a whole frame.
+                    if (recvd_data[0] != PACKET_START || recvd_data[1] != 13)
+                    {
+                        R_UART_FIFO.Clear(1);
+                        continue;
+                    }
+                    ushort data_len = (ushort)(recvd_data[1]);
+                    // Waits until the full payload is buffered. The two header bytes were only peeked,
+                    // so the count still includes them. A partial frame stays in the FIFO for the next
+                    // receive event.
+                    if (R_UART_FIFO.GetDataCount() < data_len + 2) return;
+                    // read payload
+                    R_UART_FIFO.Clear(2);
+                    R_UART_FIFO.ReadBuffer(recvd_data, 0, data_len);
+                    R_UART_FIFO.Clear(data_len);
 
-                // Frames that fail verification are discarded silently, with no observer
-                // notification.
-                if (unpackObj.verifyPacket(recvd_data, data_len))
-                {
-                    // Rebuilds the header in front of the payload so raw observers see the frame
-                    // as it arrived: 2 + 13 = 15 bytes, which is the buffer size above.
-                    recvd_data_withHeader[0] = PACKET_START;
-                    recvd_data_withHeader[1] = (byte)(data_len);
-                    Array.Copy(recvd_data, 0, recvd_data_withHeader, 2, data_len);
-                    notifyObservers(ISubjectEvent.ISubject_Event_RecvdData_Raw, recvd_data_withHeader, data_len + 2, 5);
+                    // Frames that fail verification are discarded silently, with no observer
+                    // notification.
+                    if (unpackObj.verifyPacket(recvd_data, data_len))
+                    {
+                        // Rebuilds the header in front of the payload so raw observers see the frame
+                        // as it arrived: 2 + 13 = 15 bytes, which is the buffer size above.
+                        recvd_data_withHeader[0] = PACKET_START;
+                        recvd_data_withHeader[1] = (byte)(data_len);
+                        Array.Copy(recvd_data, 0, recvd_data_withHeader, 2, data_len);
+                        notifyObservers(ISubjectEvent.ISubject_Event_RecvdData_Raw, recvd_data_withHeader, data_len + 2, 5);
 
-                    SampleDataTypeDef sample_data_tmp = new SampleDataTypeDef();
-                    sample_data_tmp.irq_flag = recvd_data[0];
-                    sample_data_tmp.irq_ctrl = recvd_data[1];
-                    sample_data_tmp.detection_mode = recvd_data[2];
-                    // afe_temp and phase reuse payload bytes 0 to 2, which were already assigned
-                    // to irq_flag, irq_ctrl and detection_mode. Each field gets its own reading of
-                    // the same bytes.
-                    sample_data_tmp.afe_temp = recvd_data[0];
-                    sample_data_tmp.phase = (Int16)(recvd_data[1] * 256 + recvd_data[2]);
-                    // Big-endian distance in thousandths. For example, bytes 0x04 0xD2 give 1234,
-                    // which is 1.234.
-                    sample_data_tmp.distance = (float)((recvd_data[3] * 256 + recvd_data[4])) / 1000.0f;
-                    // A 16-bit mantissa shifted left by the exponent in byte 7, then scaled. For
-                    // example, 0x0001 with exponent 4 gives 16 / 10000 = 0.0016.
-                    sample_data_tmp.recv_signal_intensity = ((recvd_data[5] * 256 + recvd_data[6]) << recvd_data[7]) / 10000.0f;
-                    sample_data_tmp.env_infrared_intensity = recvd_data[8];
-                    sample_data_tmp.accuracy_instruction = (ushort)(recvd_data[9] * 256 + recvd_data[10]);
-                    sample_data_tmp.senser_id = 0;
-                    sample_data_tmp.frame_type = CANFrameTypeDef.STANDARD_FRAME;
-                    sample_data_tmp.frame_id = 0;
-                    // The last argument (1, 2, 3, 4 or 5) is a record id that observers can use to
-                    // tell events apart. Raw receive uses 5 and parsed samples use 1.
-                    notifyObservers(subEvent, sample_data_tmp, 0, 1);
+                        SampleDataTypeDef sample_data_tmp = new SampleDataTypeDef();
+                        sample_data_tmp.irq_flag = recvd_data[0];
+                        sample_data_tmp.irq_ctrl = recvd_data[1];
+                        sample_data_tmp.detection_mode = recvd_data[2];
+                        // afe_temp and phase reuse payload bytes 0 to 2, which were already assigned
+                        // to irq_flag, irq_ctrl and detection_mode. Each field gets its own reading of
+                        // the same bytes.
+                        sample_data_tmp.afe_temp = recvd_data[0];
+                        sample_data_tmp.phase = (Int16)(recvd_data[1] * 256 + recvd_data[2]);
+                        // Big-endian distance in thousandths. For example, bytes 0x04 0xD2 give 1234,
+                        // which is 1.234.
+                        sample_data_tmp.distance = (float)((recvd_data[3] * 256 + recvd_data[4])) / 1000.0f;
+                        // A 16-bit mantissa shifted left by the exponent in byte 7, then scaled. For
+                        // example, 0x0001 with exponent 4 gives 16 / 10000 = 0.0016.
+                        sample_data_tmp.recv_signal_intensity = ((recvd_data[5] * 256 + recvd_data[6]) << recvd_data[7]) / 10000.0f;
+                        sample_data_tmp.env_infrared_intensity = recvd_data[8];
+                        sample_data_tmp.accuracy_instruction = (ushort)(recvd_data[9] * 256 + recvd_data[10]);
+                        sample_data_tmp.senser_id = 0;
+                        sample_data_tmp.frame_type = CANFrameTypeDef.STANDARD_FRAME;
+                        sample_data_tmp.frame_id = 0;
+                        // The last argument (1, 2, 3, 4 or 5) is a record id that observers can use to
+                        // tell events apart. Raw receive uses 5 and parsed samples use 1.
+                        notifyObservers(subEvent, sample_data_tmp, 0, 1);
+                    }
                 }
             }
             else if (e.e_type == TransportEventType.Transport_Event_Opened)

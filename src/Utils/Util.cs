@@ -279,14 +279,14 @@ namespace Utils
                 }
                 table.Rows.Add(row);
             }
+            reader.Close();
+            stream.Close();
             // Sorts the default view by the third column when any data row was read. This throws
-            // if the header has fewer than three columns.
+            // if the header has fewer than three columns, after the file has been closed.
             if ((strArray != null) && (strArray.Length > 0))
             {
                 table.DefaultView.Sort = headerArray[2] + " DESC";
             }
-            reader.Close();
-            stream.Close();
             return table;
         }
 
@@ -694,10 +694,11 @@ namespace Utils
                 // so the buffer it returns is always completely filled.
                 while (num != buffer.Length)
                 {
-                    num += handle.Receive(buffer, num, buffer.Length - num, System.Net.Sockets.SocketFlags.None, out errorCode);
-                    // A Shutdown result ends the loop by throwing. The throw goes to the catch
-                    // below and is replaced there.
-                    if (errorCode == System.Net.Sockets.SocketError.Shutdown)
+                    int received = handle.Receive(buffer, num, buffer.Length - num, System.Net.Sockets.SocketFlags.None, out errorCode);
+                    num += received;
+                    // A Shutdown result, or no bytes because the peer closed the connection, ends
+                    // the loop by throwing. The throw goes to the catch below and is replaced there.
+                    if (errorCode == System.Net.Sockets.SocketError.Shutdown || received == 0)
                     {
                         throw new System.Net.Sockets.SocketException(0x2742);
                     }

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
 using Utils;
 using Xunit;
 
@@ -41,6 +43,10 @@ namespace CyvoVia.Tests
             ISubjectEventArgs e = Assert.Single(events);
             Assert.Equal(1, e.rid);
             Assert.Equal(1.234f, ((Tof16xcan_device_class.SampleDataTypeDef)e.data).distance, 3);
+
+            // One receive event with a stray byte and two frames gives both samples at once.
+            t.Push(Concat(new byte[] { 0x55 }, TestTransport.UartReply(TestTransport.Sample(1500)), TestTransport.UartReply(TestTransport.Sample(1600))));
+            Assert.Equal(new[] { 1.234f, 1.5f, 1.6f }, events.Select(x => ((Tof16xcan_device_class.SampleDataTypeDef)x.data).distance));
         }
 
         [Fact]
@@ -77,6 +83,58 @@ namespace CyvoVia.Tests
         }
 
         [Fact]
+        public void CanStreamTakesEveryPairOfTheSelectedSensorOnceAfterASecondConnect()
+        {
+            const uint fid = 0x123;
+            TestTransport t = new TestTransport { Answer = w => w[1] == 0x30 ? TestTransport.CanRecord(fid, 0x20, 0x30, 0, 0x01) : null };
+            Tof16xcan_device_class dev = new Tof16xcan_device_class("16xcan_device");
+            dev.setTransportObj(t);
+            dev.Select_sensor_device_info.sensor_id = 2;
+            dev.Select_sensor_device_info.frame_id = fid;
+            Assert.True(dev.connect());
+            Assert.True(dev.connect());   // as the transport's Opened event does
+            dev.addObserver(this, ISubjectEvent.ISubject_Event_DataRecvd);
+            dev.setEnableNotify(true);
+
+            Func<int, int, byte[]> pair = (id, mm) => Concat(
+                TestTransport.CanRecord(fid, (byte)(id << 4), 0x24, 0, (byte)(mm >> 8), (byte)mm, 0x01, 0xF4, 2),
+                TestTransport.CanRecord(fid, (byte)((id << 4) | 1), 0x24, 0, 30, 0, 5));
+            t.Push(Concat(pair(1, 1000), pair(2, 1234), pair(2, 1300)));
+            Assert.Equal(new[] { 1.234f, 1.3f }, events.Select(x => ((Tof16xcan_device_class.SampleDataTypeDef)x.data).distance));
+        }
+
+        [Fact]
+        public void CanTransportReadNeverReturnsMoreThanAskedFor()
+        {
+            CANTransportClass can = new CANTransportClass("CAN");
+            typeof(AbstractTransportClass).GetField("bConnect", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(can, true);
+            TestUi.Get<RingBufferManager>(can, "R_FIFO").WriteBuffer(new byte[24], 0, 24);
+            Assert.Equal(12, can.read(new byte[12], 0, 12, 0));
+            Assert.Equal(12, can.getInFIFO());
+        }
+
+        [Fact]
+        public void MotoRunSyncFailsWhenTheMotorStopsAnsweringOrOutlastsTheTimeout()
+        {
+            int state = 0;
+            bool answers = true;
+            TestTransport t = new TestTransport { Answer = w => w[5] == 2 || answers ? MotoFrame(w[3], 0, w[5], (byte)state, 0, 0, 0) : null };
+            t.connect();
+            Moto_device moto = new Moto_device("");
+            moto.setTransportObj(t);
+            Func<int, bool?> run = timeout =>
+            {
+                Task<bool> r = Task.Run(() => moto.motoRunSync(1, MOTO_DIR.MOTO_DIR_UP, 100, timeout));
+                return r.Wait(5000) ? r.Result : (bool?)null;
+            };
+            Assert.True(run(0));
+            state = 5;
+            Assert.False(run(300));
+            answers = false;
+            Assert.False(run(0));
+        }
+
+        [Fact]
         public void MotoConnectChecksDeviceIdThroughFraming()
         {
             foreach (ushort id in new ushort[] { 21047, 1234 })
@@ -89,7 +147,7 @@ namespace CyvoVia.Tests
             }
         }
 
-        static byte[] MotoFrame(params byte[] payload)
+        internal static byte[] MotoFrame(params byte[] payload)
         {
             ushort crc = CRC16Util.CRC16_CCITT_Cal(payload, 0, payload.Length);
             return Concat(new byte[] { 0xF6, 0x6F, (byte)payload.Length }, payload, new byte[] { (byte)crc, (byte)(crc >> 8), 0x6F, 0xF6 });
