@@ -210,6 +210,8 @@ namespace CyvoVia
             else
             {
                 int senser_num = 0;
+                // Kept to put back if the chosen sensor is refused below.
+                CANBUSDeviceInfoTypeDef selected = candevObj.Select_sensor_device_info;
                 try
                 {
                     // With nothing selected, SelectedItems[0] throws, and the catch shows the same
@@ -232,6 +234,7 @@ namespace CyvoVia
                 // Duplicate sensor IDs block confirmation even when frame type or frame ID differ.
                 if (IsHasSameSensorID(senser_num - 1))
                 {
+                    candevObj.Select_sensor_device_info = selected;
                     MessageBox.Show(global.getLocalizationString("KEY_CANDEVICELIST_NOTE4"), global.getLocalizationString("KEY_ALL_NOTE"), MessageBoxButtons.OK);
                     ShowSelectedSensor_fun(Select_sensor_device_info_temp);
                     return;

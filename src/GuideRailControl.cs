@@ -131,6 +131,7 @@ namespace CyvoVia
                 serialParams.bauddRate = Convert.ToInt32(cb_motobaudrate.Items[i].ToString());
                 ///在combobox中添加串口
                 string[] portsList = System.IO.Ports.SerialPort.GetPortNames();
+                cb_motoport.Items.Clear();
                 foreach (string item in portsList)
                 {
                     cb_motoport.Items.Add(item);
@@ -652,6 +653,7 @@ namespace CyvoVia
                 bt_motoautoconnect.BackColor = Color.LimeGreen;
                 bt_motoreset.Enabled = false;
                 bt_motostop.Enabled = false;
+                bt_steprun.Enabled = false;
             }
         }
     }

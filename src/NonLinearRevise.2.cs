@@ -245,6 +245,9 @@ namespace CyvoVia
                 port1isconnect = false;
                 assign_sensor_port1_str = null;
                 ControlStatus1(true);
+                // Hub 2, if still connected, becomes the hub whose sweeps re-enable the buttons.
+                if (port2isconnect)
+                    Switch_Com = 2;
 
                 // Buttons stay off after a disconnect until a connected hub completes a sweep.
                 bt_startrevise.Enabled = false;
@@ -298,6 +301,10 @@ namespace CyvoVia
                 }
                 else
                 {
+                    // An update queued by the scan thread before hub 1 was disconnected is dropped,
+                    // since the disconnect already cleared the slots, list and count.
+                    if (!port1isconnect)
+                        return;
                     // The slot colour is reset to white on every change, which clears any pass or
                     // fail colour from an earlier run.
                     gb1_array[pos].BackColor = System.Drawing.Color.White;
@@ -582,6 +589,9 @@ namespace CyvoVia
                 port2isconnect = false;
                 assign_sensor_port2_str = null;
                 ControlStatus2(true);
+                // Hub 1, if still connected, becomes the hub whose sweeps re-enable the buttons.
+                if (port1isconnect)
+                    Switch_Com = 1;
 
                 bt_startrevise.Enabled = false;
                 bt_starttest.Enabled = false;
@@ -633,6 +643,9 @@ namespace CyvoVia
                 }
                 else
                 {
+                    // As for hub 1: an update queued before the disconnect is dropped.
+                    if (!port2isconnect)
+                        return;
                     gb2_array[pos].BackColor = System.Drawing.Color.White;
                     tb_connect2sensornumb.Text = arg1.ToString();
                     dev2no_array[pos].Text = sensorlist2data[pos].sensordevno;
@@ -750,13 +763,13 @@ namespace CyvoVia
         /// <summary>
         /// 电机处理操作的状态运行步数
         /// </summary>
-        private delegate void updateStatusStripDelegate4(byte arg1,byte obj2,long time);
+        private delegate void updateStatusStripDelegate4(byte arg1,int obj2,long time);
         /// <summary>
         /// Single UI-thread entry point for run progress. arg1 selects the action, obj2 is a step
         /// number or status code, and time is in milliseconds. Codes 1–15 belong to calibration and
         /// 113–116 to testing.
         /// </summary>
-        private void updateStatusWordInDelegate4(byte arg1,byte obj2,long time)
+        private void updateStatusWordInDelegate4(byte arg1,int obj2,long time)
         {            
             try
             {

@@ -48,8 +48,9 @@ namespace CyvoVia
                     // The motor takes 10000 pulses per 3 cm of rail, so a 2 cm step gives 2 / 3 *
                     // 10000 = 6666 pulses.
                     moto_perstep_pwm = (uint)(moto_per_step_dis / 3.0 * 10000);
-                    // The rail is 500 cm long, so the run must end on the rail.
-                    if (moto_start_pos + run_distance > 500)
+                    // The rail is 500 cm long, so the run must end on the rail. The rail travels
+                    // the whole number of steps, which may be longer than run_distance.
+                    if (moto_start_pos + (moto_step - 1) * moto_per_step_dis > 500)
                     {
                         MessageBox.Show("导轨初始位置 + 导轨运行长度 > 导轨长度？", "点击“确定”继续", MessageBoxButtons.OK);
                         return;
@@ -73,7 +74,10 @@ namespace CyvoVia
                 }
                 catch (System.Exception ee)
                 {
+                    // A value that does not parse or fit leaves the run unstarted.
                     Console.WriteLine(ee.Message);
+                    MessageBox.Show(ee.Message, "点击“确定”继续", MessageBoxButtons.OK);
+                    return;
                 }
                 isrevising = true;
 
@@ -204,7 +208,10 @@ namespace CyvoVia
                     }
                     Thread.Sleep(50);
                 }
-                
+                // A stop while homing ends the run before the move to the start position.
+                if (isclosethrevise)
+                    return;
+
                 // Convert the start position from cm to motor pulses, using the same 10000 per 3
                 // cm rule as the step size.
                 UInt32 start_position = (UInt32)(moto_start_pos / 3.0 * 10000);

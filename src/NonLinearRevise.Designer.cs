@@ -980,6 +980,8 @@ namespace CyvoVia
                 port1isconnect = false;
                 assign_sensor_port1_str = null;
                 ControlStatus1(true);
+                if (port2isconnect)
+                    Switch_Com = 2;
                 bt_startrevise.Enabled = false;
                 bt_starttest.Enabled = false;
             }
@@ -1006,6 +1008,8 @@ namespace CyvoVia
                 port2isconnect = false;
                 assign_sensor_port2_str = null;
                 ControlStatus2(true);
+                if (port1isconnect)
+                    Switch_Com = 1;
                 bt_startrevise.Enabled = false;
                 bt_starttest.Enabled = false;
             }
@@ -1026,9 +1030,14 @@ namespace CyvoVia
                     moto_start_pos = Convert.ToUInt32(tb_motostartpos.Text);
                     uint moto_distance = Convert.ToUInt32(tb_motorundistance.Text);
                     moto_per_step_dis = Convert.ToByte(tb_distep.Text);
+                    if (moto_per_step_dis == 0)
+                    {
+                        MessageBox.Show("步长 = 0？", "点击“确定”继续", MessageBoxButtons.OK);
+                        return;
+                    }
                     moto_step = (uint)Math.Ceiling((double)((float)moto_distance / moto_per_step_dis)) + 1;
                     moto_perstep_pwm = (uint)(moto_per_step_dis / 3d * 10000d);
-                    if ((moto_start_pos + moto_distance) > 500)
+                    if ((moto_start_pos + (moto_step - 1) * moto_per_step_dis) > 500)
                     {
                         MessageBox.Show("导轨初始位置 + 导轨运行长度 > 导轨长度？", "点击“确定”继续", MessageBoxButtons.OK);
                         return;
@@ -1042,6 +1051,8 @@ namespace CyvoVia
                 catch (Exception ex)
                 {
                     System.Console.WriteLine(ex.Message);
+                    MessageBox.Show(ex.Message, "点击“确定”继续", MessageBoxButtons.OK);
+                    return;
                 }
                 istesting = true;
                 bt_motoscramstop.Enabled = true;
@@ -1137,6 +1148,7 @@ namespace CyvoVia
                     }
                     System.Threading.Thread.Sleep(50);
                 }
+                if (isclosethtest) return;
 
                 uint distancetemp = (uint)(moto_start_pos / 3d * 10000d);
                 motodevObj.motoRunAsync(moto_addr, MOTO_DIR.MOTO_DIR_UP, distancetemp);
@@ -1156,7 +1168,7 @@ namespace CyvoVia
                     data = new Tof16xcan_device_class.SampleDataTypeDef();
                     ushort[] tempdis_uart = new ushort[SENSOR_SHOT_SIMPLE_COUNT];
                     if (isclosethtest) return;
-                    updateStatusWordInDelegate4(STATUS_ENUM.STATUS_SET_TOTALSTEP_VALUE, (byte)step_count, 0);
+                    updateStatusWordInDelegate4(STATUS_ENUM.STATUS_SET_TOTALSTEP_VALUE, (int)step_count, 0);
                     for (byte count = 1; count <= 8; count++)
                     {
                         if (isclosethtest) return;
@@ -1215,8 +1227,8 @@ namespace CyvoVia
 
                     stopwatch.Stop();
                     totaltime = totaltime + stopwatch.ElapsedMilliseconds;
-                    updateStatusWordInDelegate4(STATUS_ENUM.STATUS_SET_RUN_TIME_VALUE, (byte)step_count, stopwatch.ElapsedMilliseconds);
-                    updateStatusWordInDelegate4(STATUS_ENUM.STATUS_SET_TOTAL_TIME_VALUE, (byte)step_count, totaltime);
+                    updateStatusWordInDelegate4(STATUS_ENUM.STATUS_SET_RUN_TIME_VALUE, (int)step_count, stopwatch.ElapsedMilliseconds);
+                    updateStatusWordInDelegate4(STATUS_ENUM.STATUS_SET_TOTAL_TIME_VALUE, (int)step_count, totaltime);
                 }
                 istesting = false;
                 isclosethtest = true;

@@ -537,6 +537,7 @@ namespace CyvoVia
             {
                 port_1.bauddRate = Convert.ToInt32(cb_motobaudrate.Items[i].ToString());
                 string[] ports_tmp = System.IO.Ports.SerialPort.GetPortNames();
+                cb_motoport.Items.Clear();
                 foreach (string port_name in ports_tmp)
                 {
                     cb_motoport.Items.Add(port_name);
@@ -900,7 +901,7 @@ namespace CyvoVia
                     {
                         // The port the user picked last is selected again if it is still there.
                         // Otherwise the first port is selected.
-                        if (ports_tmp[i] == assign_moto_port_str_temp)
+                        if (ports_tmp[i] == assign_moto_port_str_temp && cb_motoport.Items.Contains(ports_tmp[i]))
                         {
                             cb_motoport.Text = ports_tmp[i];
                             isassign = true;

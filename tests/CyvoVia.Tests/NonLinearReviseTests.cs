@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -20,6 +21,8 @@ namespace CyvoVia.Tests
         }
 
         static T Get<T>(object o, string name) { return (T)o.GetType().GetField(name, Any).GetValue(o); }
+
+        static void Set(object o, string name, object value) { o.GetType().GetField(name, Any).SetValue(o, value); }
 
         [Fact]
         public void MedianFilterTakesMiddleOrUpperMiddleAndKeepsSource()
@@ -73,6 +76,77 @@ namespace CyvoVia.Tests
                 Assert.Equal(0, offset(2500, 1));     // 166: no offsets
                 Assert.Equal(0, offset(2500, 0));
                 Assert.Equal(0, offset(2500, 5));
+            }
+        }
+
+        [Fact]
+        public void HubDisconnectHandsTheStartButtonsToTheOtherHubAndDropsItsQueuedUpdate()
+        {
+            using (NonLinearRevise f = new NonLinearRevise())
+            {
+                // Hub 2 connected, then hub 1: hub 1's sweeps enable the buttons.
+                foreach (string hub in new[] { "uartdevObj1", "uartdevObj2" })
+                {
+                    Tof16xuart_device_Class dev = new Tof16xuart_device_Class(hub);
+                    dev.setTransportObj(new TestTransport());
+                    Set(f, hub, dev);
+                }
+                Set(f, "port1isconnect", true);
+                Set(f, "port2isconnect", true);
+                Set(f, "Switch_Com", (byte)1);
+
+                Call(f, "bt_sensorconnect1_Click", null, EventArgs.Empty);
+                Call(f, "updateStatusWordInDelegate3", (byte)2);
+                Assert.True(Get<Button>(f, "bt_startrevise").Enabled);
+                Assert.True(Get<Button>(f, "bt_starttest").Enabled);
+
+                // A sensor found by hub 1's scan thread just before the disconnect.
+                Call(f, "updateStatusWordInDelegate1", (byte)1, (byte)0, "连接");
+                Assert.Empty(Get<ComboBox>(f, "cb_deviceList").Items);
+                Assert.Equal("0", Get<TextBox>(f, "tb_connect1sensornumb").Text);
+            }
+        }
+
+        [Fact]
+        public void RunAndTestRefuseSettingsThatDoNotFitOrEndPastTheRail()
+        {
+            TestUi.ScratchDir();
+            using (NonLinearRevise f = new NonLinearRevise())
+            {
+                Set(f, "motoisconnct", true);
+                Set(f, "port1isconnect", true);
+                Func<string, string, string, List<string>> start = (pos, run, step) =>
+                {
+                    Get<TextBox>(f, "tb_motostartpos").Text = pos;
+                    Get<TextBox>(f, "tb_motorundistance").Text = run;
+                    Get<TextBox>(f, "tb_distep").Text = step;
+                    return TestUi.WhileModal(() =>
+                    {
+                        Call(f, "bt_startrevise_Click", null, EventArgs.Empty);
+                        Call(f, "bt_starttest_Click", null, EventArgs.Empty);
+                    });
+                };
+                Assert.Equal(2, start("50", "200", "300").Count);                 // step does not fit a byte
+                Assert.Equal(2, start("401", "95", "10").Count(n => n.Contains("导轨长度")));   // 10 steps of 10 cm end at 501 cm
+                Assert.False(Get<bool>(f, "isrevising"));
+                Assert.False(Get<bool>(f, "istesting"));
+            }
+        }
+
+        [Fact]
+        public void StopWhileHomingSendsNoMoveToTheStartPosition()
+        {
+            using (NonLinearRevise f = new NonLinearRevise())
+            {
+                // A motor that acknowledges every command and reports itself stopped.
+                TestTransport t = new TestTransport { Answer = w => DeviceTests.MotoFrame(w[3], 0, w[5], 0, 0, 0, 0) };
+                t.connect();
+                Get<Moto_device>(f, "motodevObj").setTransportObj(t);
+                Set(f, "isclosethrevise", true);
+                Call(f, "ThreadMethod3");
+                Set(f, "isclosethtest", true);
+                Call(f, "ThreadMethod4");
+                Assert.Equal(new byte[] { 7, 7 }, t.Written.Select(w => w[5]));
             }
         }
 
