@@ -29,6 +29,9 @@ namespace CyvoVia
                     this.Invoke(new updateStatusStripDelegate3(updateStatusWordInDelegate3), new object[] { arg1 });
                 }
                 else {
+                    // While the rail resets, the buttons stay locked until the reset ends.
+                    if (!isclosethreset)
+                        return;
                     // Both buttons stay disabled after a connect until the most recently connected
                     // hub finishes one complete sweep, so a run never starts before the sensor
                     // list has been filled once.

@@ -577,7 +577,9 @@ namespace CyvoVia
                         // The header units match the stored data: deviation is in cm, and the test
                         // deviation is in mm.
                         log.LogWriteLine(recorddata1[i - 1].sensordevno, "Number,Time,Real Value (mm),Message Value (mm),Deviation Value (cm),Test Message Value (mm),Test Deviation Value (mm)");
-                        for (int j = 0; j < moto_step; j++)
+                        // The recorded arrays keep the length of their run, even if a new run has
+                        // changed moto_step since.
+                        for (int j = 0; j < recorddata1[i - 1].value_real.Length; j++)
                         {
                             string one_data_str = (j + 1).ToString() + "," + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff") + "," + recorddata1[i - 1].value_real[j].ToString() + "," + recorddata1[i - 1].value_message[j].ToString()
                                 + "," + recorddata1[i - 1].value_deviation[j].ToString() + "," + recorddata1[i - 1].value_test_message[j].ToString() + "," + recorddata1[i - 1].value_test_deviation[j].ToString();
@@ -589,7 +591,7 @@ namespace CyvoVia
                     {
                         saveresult = true;
                         log.LogWriteLine(recorddata2[i - 1].sensordevno, "Number,Time,Real Value (mm),Message Value (mm),Deviation Value (cm),Test Message Value (mm),Test Deviation Value (mm)");
-                        for (int j = 0; j < moto_step; j++)
+                        for (int j = 0; j < recorddata2[i - 1].value_real.Length; j++)
                         {
                             string one_data_str = (j + 1).ToString() + "," + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff") + "," + recorddata2[i - 1].value_real[j].ToString() + "," + recorddata2[i - 1].value_message[j].ToString()
                                 + "," + recorddata2[i - 1].value_deviation[j].ToString() + "," + recorddata2[i - 1].value_test_message[j].ToString() + "," + recorddata2[i - 1].value_test_deviation[j].ToString();

@@ -261,7 +261,7 @@ namespace CyvoVia
                         // Standard ID example: header[2]=0x20 and header[3]=0x01 give
                         // (0x20>>5)|(0x01<<3) = 1|8 = 9. The extended form assembles the ID from
                         // bits starting at bit 3 of header[0].
-                        UInt32 frame_id = (byte)(buff[0] & 0x04) == 0 ? (UInt32)((((buff[2] >> 5) | ((uint)buff[3]) << 3) & 0x3FF)) :
+                        UInt32 frame_id = (byte)(buff[0] & 0x04) == 0 ? (UInt32)((((buff[2] >> 5) | ((uint)buff[3]) << 3) & 0x7FF)) :
                         (UInt32)((buff[0] >> 3) | ((uint)buff[1] << 5) | ((uint)buff[2] << 13) | ((uint)buff[3] << 21));
                         if (((buff[0] & 0x04) != CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
                             || (frame_id != Select_sensor_device_info.frame_id)
@@ -282,9 +282,9 @@ namespace CyvoVia
                         {
                             this.R_CAN_FIFO.ReadBuffer(buff, 0, 24);
                             this.R_CAN_FIFO.Clear(24);
-                            UInt32 frame_id_0 = (buff[0] & 0x04) == 0 ? (UInt32)((((buff[2] >> 5) | ((uint)buff[3]) << 3) & 0x3FF)) :
+                            UInt32 frame_id_0 = (buff[0] & 0x04) == 0 ? (UInt32)((((buff[2] >> 5) | ((uint)buff[3]) << 3) & 0x7FF)) :
                             (UInt32)((buff[0] >> 3) | ((uint)buff[1] << 5) | ((uint)buff[2] << 13) | ((uint)buff[3] << 21));
-                            UInt32 frame_id_1 = (buff[12] & 0x04) == 0 ? (UInt32)((((buff[14] >> 5) | ((uint)buff[15]) << 3) & 0x3FF)) :
+                            UInt32 frame_id_1 = (buff[12] & 0x04) == 0 ? (UInt32)((((buff[14] >> 5) | ((uint)buff[15]) << 3) & 0x7FF)) :
                             (UInt32)((buff[12] >> 3) | ((uint)buff[13] << 5) | ((uint)buff[14] << 13) | ((uint)buff[15] << 21));
                             // Data byte k of record n sits at offset 12*n+4+k. So offsets 4 and 5
                             // are the first record's ID/sequence and command bytes, and 16 and 17
@@ -553,7 +553,7 @@ namespace CyvoVia
                         if ((out_buff[0] & 0x04) == 0)
                         {
                             Select_sensor_device_list_info[i].frame_type = CANFrameTypeDef.STANDARD_FRAME;
-                            Select_sensor_device_list_info[i].frame_id = (uint)((out_buff[2] >> 5) | (uint)out_buff[3] << 3) & 0x3FF;
+                            Select_sensor_device_list_info[i].frame_id = (uint)((out_buff[2] >> 5) | (uint)out_buff[3] << 3) & 0x7FF;
                         }
                         else
                         {
@@ -596,7 +596,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x3FF) :
+                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                  (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
                     && (frame_id == Select_sensor_device_info.frame_id)
@@ -620,7 +620,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x3FF) :
+                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                  (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                     && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -649,7 +649,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x3FF) :
+                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                  (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                     && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -665,7 +665,7 @@ namespace CyvoVia
         }
 
         /// <summary>
-        /// Sent as a broadcast with 0xF0, but the reply must still match the selected sensor's ID,
+        /// Sent as a broadcast with 0xF0, but a reply must still match the selected sensor's ID,
         /// frame type and frame ID to count as success.
         /// </summary>
         public bool RestoreCANFactorySetting()
@@ -678,9 +678,11 @@ namespace CyvoVia
             buff[2] = 0x00;
             buff[3] = 0xA0;
             CanWriteData(buff, 0, 8);
-            if (CanReadData(out_buff, 0, 12, 500) == 12)
+            // Every sensor on the bus answers the broadcast, so the selected sensor's reply may
+            // come after those of the others.
+            for (int i = 0; i < CAN_SENSOR_MAX_NUM && CanReadData(out_buff, 0, 12, 500) == 12; i++)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x3FF) :
+                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                  (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -702,7 +704,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x3FF) :
+                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                  (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                     && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -733,7 +735,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x3FF) :
+                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                  (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (
                     ((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
@@ -773,7 +775,7 @@ namespace CyvoVia
                    && (out_buff[7] == 0x01))
 
                 {
-                    Select_sensor_device_info.frame_id = (uint)(((out_buff[0] & 0x04) == 0) ? (((out_buff[2] >> 5) | (out_buff[3] << 3)) & 0x3FF) :
+                    Select_sensor_device_info.frame_id = (uint)(((out_buff[0] & 0x04) == 0) ? (((out_buff[2] >> 5) | (out_buff[3] << 3)) & 0x7FF) :
                     (((out_buff[0] >> 3) | (out_buff[1] << 5) | (out_buff[2] << 13) | (out_buff[3] << 21))));
                     return true;
                 }
@@ -797,7 +799,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x3FF) :
+                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                  (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -825,7 +827,7 @@ namespace CyvoVia
             // This command waits 1000 ms instead of the usual 500 ms.
             if (CanReadData(out_buff, 0, 12, 1000) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x3FF) :
+                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                  (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -854,7 +856,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x3FF) :
+                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                  (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -879,7 +881,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x3FF) :
+                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                  (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -910,7 +912,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 36, 500) == 36)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x3FF) :
+                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                   (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -994,7 +996,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 60, 1000) == 60)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x3FF) :
+                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                   (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -1058,7 +1060,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 24, 500) == 24)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x3FF) :
+                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                    (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                     && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -1110,7 +1112,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x3FF) :
+                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                   (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -1140,7 +1142,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x3FF) :
+                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                   (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -1163,14 +1165,15 @@ namespace CyvoVia
             buff[2] = 0x98;
             // Scaled by 100 and truncated to a 16-bit value. For example, 1.5 gives 150, which is
             // sent as 0x00,0x96.
-            temp_offset *= 100;
+            // Scaled as a decimal, so an input such as 0.59 gives 59 and not 58 from float rounding.
+            temp_offset = (int)((decimal)temp_offset * 100);
             buff[3] = (byte)(((int)temp_offset) >> 8);
             buff[4] = (byte)((int)temp_offset);
 
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x3FF) :
+                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                   (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -1200,7 +1203,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x3FF) :
+                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                   (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -1224,14 +1227,15 @@ namespace CyvoVia
             buff[0] = (byte)(Select_sensor_device_info.sensor_id << 4);
             buff[1] = 0x3D;
             // Scaled by 100 and truncated. For example, 0.75 gives 75, which is sent as 0x00,0x4B.
-            sensiticity *= 100;
+            // Scaled as a decimal, so an input such as 0.59 gives 59 and not 58 from float rounding.
+            sensiticity = (int)((decimal)sensiticity * 100);
             buff[2] = (byte)(((int)sensiticity) >> 8);
             buff[3] = (byte)((int)sensiticity);
 
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x3FF) :
+                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                   (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -1254,14 +1258,15 @@ namespace CyvoVia
             buff[2] = 0x1C;
             // Scaled by 1000 and truncated, which matches the division by 1000 in GetMiscParams.
             // For example, 0.25 gives 250.
-            mag_thre *= 1000;
+            // Scaled as a decimal, so an input such as 0.59 gives 59 and not 58 from float rounding.
+            mag_thre = (int)((decimal)mag_thre * 1000);
             buff[3] = (byte)(((int)mag_thre) >> 8);
             buff[4] = (byte)((int)mag_thre);
 
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x3FF) :
+                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                   (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -1288,7 +1293,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x3FF) :
+                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                   (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -1311,7 +1316,8 @@ namespace CyvoVia
             buff[2] = 0x67;
             // Scaled by 10000 into a 32-bit value, most significant byte first. For example,
             // 1.2345 gives 12345, which is sent as 0x00,0x00,0x30,0x39.
-            temp_p1 *= 10000;
+            // Scaled as a decimal, so an input such as 0.59 gives 59 and not 58 from float rounding.
+            temp_p1 = (int)((decimal)temp_p1 * 10000);
             buff[3] = (byte)(((int)temp_p1) >> 24);
             buff[4] = (byte)(((int)temp_p1) >> 16);
             buff[5] = (byte)(((int)temp_p1) >> 8);
@@ -1319,7 +1325,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x3FF) :
+                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                   (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -1340,7 +1346,8 @@ namespace CyvoVia
             buff[0] = (byte)(Select_sensor_device_info.sensor_id << 4);
             buff[1] = 0x35;
             buff[2] = 0x47;
-            temp_p2 *= 10000;
+            // Scaled as a decimal, so an input such as 0.59 gives 59 and not 58 from float rounding.
+            temp_p2 = (int)((decimal)temp_p2 * 10000);
             buff[3] = (byte)(((int)temp_p2) >> 24);
             buff[4] = (byte)(((int)temp_p2) >> 16);
             buff[5] = (byte)(((int)temp_p2) >> 8);
@@ -1349,7 +1356,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x3FF) :
+                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                   (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -1376,7 +1383,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x3FF) :
+                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                   (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -1406,7 +1413,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 96, 500) == 96)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x3FF) :
+                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                   (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -1453,7 +1460,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x3FF) :
+                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                   (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -1479,7 +1486,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x3FF) :
+                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                   (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -1504,7 +1511,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x3FF) :
+                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                   (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -1530,7 +1537,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x3FF) :
+                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                   (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))

@@ -220,6 +220,9 @@ namespace CyvoVia
             args[7] = 0x00;
             args[8] = 0x0F;
             args[9] = 0x72;
+            // After the sensor was lost (disconnect drops the transport) there is nothing to start.
+            if (transportObj == null)
+                return;
             transportObj.clearInFIFO();
             notifyObservers(ISubjectEvent.ISubject_Event_SentData_Raw, args, args.Length, 4);
             transportObj.write(args, 0, 10);
@@ -329,7 +332,8 @@ namespace CyvoVia
             args[2] = 0xBF;
             // Sent in hundredths and truncated toward zero. For example, 1.237 is sent as 123
             // (0x00 0x7B). Values outside the Int16 range keep only their low 16 bits.
-            temp_offset *= 100.0f;
+            // Scaled as a decimal, so an input such as 0.59 gives 59 and not 58 from float rounding.
+            temp_offset = (int)((decimal)temp_offset * 100);
             int temp_offset_trans = (int)temp_offset;
             args[3] = (byte)(temp_offset_trans >> 8);
             args[4] = (byte)(temp_offset_trans);
@@ -385,7 +389,8 @@ namespace CyvoVia
             args[0] = PACKET_START;
             args[1] = 0x3D;
             args[2] = 0xAA;
-            sensiticity *= 100.0f;
+            // Scaled as a decimal, so an input such as 0.59 gives 59 and not 58 from float rounding.
+            sensiticity = (int)((decimal)sensiticity * 100);
             int sensiticity_trans = (int)sensiticity;
             args[3] = (byte)(sensiticity_trans >> 8);
             args[4] = (byte)(sensiticity_trans);
@@ -413,7 +418,8 @@ namespace CyvoVia
             args[1] = 0x42;
             args[2] = 0x1C;
             // Sent in thousandths, truncated to 16 bits. For example, 0.5 becomes 500 (0x01F4).
-            mag_thre *= 1000;
+            // Scaled as a decimal, so an input such as 0.59 gives 59 and not 58 from float rounding.
+            mag_thre = (int)((decimal)mag_thre * 1000);
             int mag_thre_trans = (int)mag_thre;
             args[3] = (byte)(mag_thre_trans >> 8);
             args[4] = (byte)(mag_thre_trans);
@@ -467,7 +473,8 @@ namespace CyvoVia
             args[2] = 0xBE;
             // Sent in ten-thousandths as a 32-bit big-endian value. For example, 1.5 becomes 15000
             // (0x00003A98). The command byte is the only difference from SetTempP2.
-            temp_p1 *= 10000;
+            // Scaled as a decimal, so an input such as 0.59 gives 59 and not 58 from float rounding.
+            temp_p1 = (int)((decimal)temp_p1 * 10000);
             int temp_p1_trans = (int)temp_p1;
             args[3] = (byte)(temp_p1_trans >> 24);
             args[4] = (byte)(temp_p1_trans >> 16);
@@ -494,7 +501,8 @@ namespace CyvoVia
             args[0] = PACKET_START;
             args[1] = 0x35;
             args[2] = 0xBE;
-            temp_p2 *= 10000;
+            // Scaled as a decimal, so an input such as 0.59 gives 59 and not 58 from float rounding.
+            temp_p2 = (int)((decimal)temp_p2 * 10000);
             int temp_p2_trans = (int)temp_p2;
             args[3] = (byte)(temp_p2_trans >> 24);
             args[4] = (byte)(temp_p2_trans >> 16);

@@ -69,7 +69,7 @@ namespace CyvoVia.Tests
         {
             TestTransport t = new TestTransport();
             t.Answer = w => w[0] == 0xF0 && w[1] == 0xFF
-                ? Concat(TestTransport.CanRecord(0x123, 0x30, 0xFF, 0, 0x01), TestTransport.CanRecord(0x45, 0x70, 0xFF, 0, 0x01))
+                ? Concat(TestTransport.CanRecord(0x123, 0x30, 0xFF, 0, 0x01), TestTransport.CanRecord(0x745, 0x70, 0xFF, 0, 0x01))
                 : null;
             t.connect();
             Tof16xcan_device_class dev = new Tof16xcan_device_class("16xcan_device");
@@ -78,7 +78,7 @@ namespace CyvoVia.Tests
             Assert.Equal(3, dev.Select_sensor_device_list_info[0].sensor_id);
             Assert.Equal(0x123u, dev.Select_sensor_device_list_info[0].frame_id);
             Assert.Equal(7, dev.Select_sensor_device_list_info[1].sensor_id);
-            Assert.Equal(0x45u, dev.Select_sensor_device_list_info[1].frame_id);
+            Assert.Equal(0x745u, dev.Select_sensor_device_list_info[1].frame_id);
             Assert.Equal(Tof16xcan_device_class.CANFrameTypeDef.STANDARD_FRAME, dev.Select_sensor_device_list_info[1].frame_type);
         }
 
@@ -101,6 +101,34 @@ namespace CyvoVia.Tests
                 TestTransport.CanRecord(fid, (byte)((id << 4) | 1), 0x24, 0, 30, 0, 5));
             t.Push(Concat(pair(1, 1000), pair(2, 1234), pair(2, 1300)));
             Assert.Equal(new[] { 1.234f, 1.3f }, events.Select(x => ((Tof16xcan_device_class.SampleDataTypeDef)x.data).distance));
+        }
+
+        [Fact]
+        public void CanFactoryRestoreFindsTheSelectedSensorAmongTheBroadcastReplies()
+        {
+            TestTransport t = new TestTransport { Answer = w => w[0] == 0xF0 && w[3] == 0xA0
+                ? Concat(TestTransport.CanRecord(0x101, 0x10, 0xFF, 0, 0x01), TestTransport.CanRecord(0x202, 0x20, 0xFF, 0, 0x01))
+                : null };
+            t.connect();
+            Tof16xcan_device_class dev = new Tof16xcan_device_class("16xcan_device");
+            dev.setTransportObj(t);
+            dev.Select_sensor_device_info.sensor_id = 2;
+            dev.Select_sensor_device_info.frame_id = 0x202;
+            Assert.True(dev.RestoreCANFactorySetting());
+        }
+
+        [Fact]
+        public void DecimalSettingsAreSentAsTyped()
+        {
+            TestTransport t = new TestTransport { Answer = w => w[1] == 0x30 ? TestTransport.UartReply(0x01) : null };
+            Assert.True(UartSensor(t).connect());
+            UartSensor(t).SetSensorOutFitSensitivity(0.59f);
+            Assert.Equal(new byte[] { 0x3D, 0xAA, 0, 59 }, t.Written.Last().Skip(1).Take(4));
+
+            Tof16xcan_device_class can = new Tof16xcan_device_class("16xcan_device");
+            can.setTransportObj(t);
+            can.SetSensorOutFitSensitivity(0.59f);
+            Assert.Equal(new byte[] { 0x3D, 0, 59 }, t.Written.Last().Skip(1).Take(3));
         }
 
         [Fact]

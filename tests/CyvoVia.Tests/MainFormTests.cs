@@ -124,6 +124,21 @@ namespace CyvoVia.Tests
         }
 
         [Fact]
+        public void LostSensorEndsSamplingAndStartingAgainDoesNotThrow()
+        {
+            TestTransport t = Uart(w => null);
+            Open();
+            Find<RadioButton>("rb_continuous").Checked = true;
+            Find<Button>("bt_start").PerformClick();
+            t.Lose();
+            Pump(() => !global.issample);
+            Assert.False(global.issample);
+            Find<Button>("bt_start").PerformClick();
+            Pump(() => notes.Count > 0);
+            Assert.Equal(global.getLocalizationString("KEY_MAIN_NOTE_DISCONNECT"), notes[0]);
+        }
+
+        [Fact]
         public void SingleShotShowsItsDistanceAndTheSensorInfoIsRead()
         {
             byte[] info = new byte[] { 0xB0 }.Concat(Enumerable.Range(1, 16).Select(i => (byte)i)).Concat(new byte[] { 21, 3, 5, 1, 2 }).ToArray();

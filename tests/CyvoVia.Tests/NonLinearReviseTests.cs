@@ -80,7 +80,7 @@ namespace CyvoVia.Tests
         }
 
         [Fact]
-        public void HubDisconnectHandsTheStartButtonsToTheOtherHubAndDropsItsQueuedUpdate()
+        public void StartButtonsFollowTheRemainingHubAndStayLockedWhileTheRailResets()
         {
             using (NonLinearRevise f = new NonLinearRevise())
             {
@@ -104,6 +104,12 @@ namespace CyvoVia.Tests
                 Call(f, "updateStatusWordInDelegate1", (byte)1, (byte)0, "连接");
                 Assert.Empty(Get<ComboBox>(f, "cb_deviceList").Items);
                 Assert.Equal("0", Get<TextBox>(f, "tb_connect1sensornumb").Text);
+
+                // A reset locks the buttons; hub 2's next sweep does not unlock them.
+                Call(f, "bt_motoreset_Click", null, EventArgs.Empty);
+                Call(f, "updateStatusWordInDelegate3", (byte)2);
+                Assert.False(Get<Button>(f, "bt_startrevise").Enabled);
+                Set(f, "isclosethreset", true);
             }
         }
 
@@ -130,6 +136,26 @@ namespace CyvoVia.Tests
                 Assert.Equal(2, start("401", "95", "10").Count(n => n.Contains("导轨长度")));   // 10 steps of 10 cm end at 501 cm
                 Assert.False(Get<bool>(f, "isrevising"));
                 Assert.False(Get<bool>(f, "istesting"));
+            }
+        }
+
+        [Fact]
+        public void RecordFileTakesTheLengthOfItsOwnRun()
+        {
+            TestUi.ScratchDir();
+            using (NonLinearRevise f = new NonLinearRevise())
+            {
+                SensorData[] record = Get<SensorData[]>(f, "recorddata1");
+                record[0] = new SensorData
+                {
+                    portid = 1, resiveresult = true, sensordevno = "S1",
+                    value_real = new ushort[] { 1500, 1600 }, value_message = new ushort[2], value_deviation = new sbyte[2],
+                    value_test_message = new ushort[2], value_test_deviation = new short[2]
+                };
+                Set(f, "moto_step", 5u);   // a later run with more points
+                Set(f, "isrecording", true);
+                Call(f, "RecordThreadMethod5");
+                Assert.Equal(3, System.IO.File.ReadAllLines(System.IO.Path.Combine("Record", "S1.csv")).Length);
             }
         }
 
