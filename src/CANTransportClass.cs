@@ -110,9 +110,9 @@ namespace CyvoVia
 				}
 				return Enable_Can_bus();
 			}
-			catch (Exception ex_1)
+			catch (Exception ex)
 			{
-				Console.WriteLine(ex_1.Message);
+				Console.WriteLine(ex.Message);
 				bConnect = false;
 				return false;
 			}
@@ -400,13 +400,13 @@ namespace CyvoVia
 			return len;
 		}
 
-		byte GetSumForCommand(byte[] Array)
+		byte GetSumForCommand(byte[] packet)
 		{
 			byte sum = 0;
 			// Bytes 28 and 29 are not summed. The byte sum wraps mod 256.
 			for (byte i = 0; i <= 27; i++)
 			{
-				sum += Array[i];
+				sum += packet[i];
 			}
 			return sum;
 		}

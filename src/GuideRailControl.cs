@@ -374,7 +374,7 @@ namespace CyvoVia
                 // The flag is cleared only after the device command is sent, and before the thread
                 // starts, so the thread's loop condition is already false when it first runs.
                 isclosethreset = false;
-                th_resetstatus = new Thread(ResetThreadMethod1);
+                th_resetstatus = new Thread(ResetThreadMethod);
                 th_resetstatus.IsBackground = true;
                 th_resetstatus.Start();    //开启复位检测线程
             }
@@ -383,7 +383,7 @@ namespace CyvoVia
         /// <summary>
         /// 复位状态检测线程
         /// </summary>
-        private void ResetThreadMethod1()
+        private void ResetThreadMethod()
         {
             byte state = 1;
             int tick_count = 0;//未进入开关的次数
@@ -497,7 +497,7 @@ namespace CyvoVia
                     lb_motostate.Text = rdb_runup.Checked ? ("正在向前运行" + tb_distep.Text + "cm中...") : ("正在向后运行" + tb_distep.Text + "cm中...");
 
                     isclosethrun = false;
-                    th_runstatus = new Thread(RunThreadMethod2);
+                    th_runstatus = new Thread(RunThreadMethod);
                     th_runstatus.IsBackground = true;
                     th_runstatus.Start();    //开启运行检测线程
                 }
@@ -527,7 +527,7 @@ namespace CyvoVia
         /// <summary>
         /// 运行状态检测线程
         /// </summary>
-        private void RunThreadMethod2()
+        private void RunThreadMethod()
         {
             int steps = 1;  //剩余运行的步数
             // steps starts at 1 so the loop runs at least once. It ends when the device reports 0
@@ -555,7 +555,7 @@ namespace CyvoVia
         /// until the UI has applied the update. arg1 selects the event: 1 is reset finished (arg2 0
         /// means success), 2 is a step run finished, and 3 is progress with value in mm.
         /// </summary>
-        private delegate void updateStatusStripDelegate(Byte obj1, Byte obj2, int value);
+        private delegate void updateStatusStripDelegate(Byte arg1, Byte arg2, int value);
         private void updateStatusWordInDelegate(Byte arg1, Byte arg2, int value)
         {
             try

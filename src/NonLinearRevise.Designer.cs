@@ -806,7 +806,7 @@ namespace CyvoVia
                             sensorlist2data[cur_this].value_test_deviation = new short[tbtable.Length];
                             Buffer.BlockCopy(tbtable, 0, sensorlist2data[cur_this].value_deviation, 0, tbtable.Length);
                         }
-                        updateStatusWordInDelegate4(STATUS_ENUM.STATUS_SET_GRID_REFRESH, 0, 0);
+                        updateRunStatusInDelegate(STATUS_ENUM.STATUS_SET_GRID_REFRESH, 0, 0);
                         lb_motostate.Text = "获取成功！";
                     }
                     else
@@ -820,7 +820,7 @@ namespace CyvoVia
                     isopenth1 = true;
                     if (th_connectscan1.IsAlive == false)
                     {
-                        th_connectscan1 = new System.Threading.Thread(ThreadMethod1);
+                        th_connectscan1 = new System.Threading.Thread(ScanThreadMethod1);
                         th_connectscan1.IsBackground = true;
                         th_connectscan1.Start();
                     }
@@ -830,7 +830,7 @@ namespace CyvoVia
                     isopenth2 = true;
                     if (th_connectscan2.IsAlive == false)
                     {
-                        th_connectscan2 = new System.Threading.Thread(ThreadMethod2);
+                        th_connectscan2 = new System.Threading.Thread(ScanThreadMethod2);
                         th_connectscan2.IsBackground = true;
                         th_connectscan2.Start();
                     }
@@ -882,7 +882,7 @@ namespace CyvoVia
                     isopenth1 = true;
                     if (th_connectscan1.IsAlive == false)
                     {
-                        th_connectscan1 = new System.Threading.Thread(ThreadMethod1);
+                        th_connectscan1 = new System.Threading.Thread(ScanThreadMethod1);
                         th_connectscan1.IsBackground = true;
                         th_connectscan1.Start();
                     }
@@ -892,7 +892,7 @@ namespace CyvoVia
                     isopenth2 = true;
                     if (th_connectscan2.IsAlive == false)
                     {
-                        th_connectscan2 = new System.Threading.Thread(ThreadMethod2);
+                        th_connectscan2 = new System.Threading.Thread(ScanThreadMethod2);
                         th_connectscan2.IsBackground = true;
                         th_connectscan2.Start();
                     }
@@ -969,7 +969,7 @@ namespace CyvoVia
                     {
                         rtb_outputinfo.AppendText("端口" + assign_sensor_port1_str + "的UART" + sensorlist1data[count].portid + "断开!\n");
                         Remove_DeviceList(assign_sensor_port1_str + " UART" + (count + 1) + "-1");
-                        updateStatusWordInDelegate4(STATUS_ENUM.STATUS_SET_GRID_REFRESH, 0, 0);
+                        updateRunStatusInDelegate(STATUS_ENUM.STATUS_SET_GRID_REFRESH, 0, 0);
                         dev1no_array[count].Text = null;
                         ver1no_array[count].Text = null;
                     }
@@ -997,7 +997,7 @@ namespace CyvoVia
                     {
                         rtb_outputinfo.AppendText("端口" + assign_sensor_port2_str + "的UART" + sensorlist2data[count].portid + "断开!\n");
                         Remove_DeviceList(assign_sensor_port2_str + " UART" + (count + 1) + "-2");
-                        updateStatusWordInDelegate4(STATUS_ENUM.STATUS_SET_GRID_REFRESH, 0, 0);
+                        updateRunStatusInDelegate(STATUS_ENUM.STATUS_SET_GRID_REFRESH, 0, 0);
                         dev2no_array[count].Text = null;
                         ver2no_array[count].Text = null;
                     }
@@ -1092,7 +1092,7 @@ namespace CyvoVia
                 }
 
                 isclosethtest = false;
-                th_test = new System.Threading.Thread(ThreadMethod4);
+                th_test = new System.Threading.Thread(TestThreadMethod);
                 th_test.IsBackground = true;
                 th_test.Start();
             }
@@ -1119,7 +1119,7 @@ namespace CyvoVia
             }
         }
 
-        private void ThreadMethod4() //测试线程
+        private void TestThreadMethod() //测试线程
         {
             try
             {
@@ -1129,12 +1129,12 @@ namespace CyvoVia
                 int timeout_count = 0;
                 while (isclosethtest == false)
                 {
-                    updateStatusWordInDelegate4(STATUS_ENUM.STATUS_FIND_HOME, 0, 0);
+                    updateRunStatusInDelegate(STATUS_ENUM.STATUS_FIND_HOME, 0, 0);
                     if (!motodevObj.getSwitchState(moto_addr, 1, out switch_value))
                     {
                         if (++timeout_count == 20)
                         {
-                            updateStatusWordInDelegate4(STATUS_ENUM.STATUS_FIND_HOME_NO, 0, 0);
+                            updateRunStatusInDelegate(STATUS_ENUM.STATUS_FIND_HOME_NO, 0, 0);
                             return;
                         }
                     }
@@ -1154,10 +1154,10 @@ namespace CyvoVia
                 motodevObj.motoRunAsync(moto_addr, MOTO_DIR.MOTO_DIR_UP, distancetemp);
                 while (motodevObj.getMotoState(moto_addr) != 0)
                 {
-                    updateStatusWordInDelegate4(STATUS_ENUM.STATUS_MOVETO_STARTPOS, 0, 0);
+                    updateRunStatusInDelegate(STATUS_ENUM.STATUS_MOVETO_STARTPOS, 0, 0);
                     if (isclosethtest) return;
                 }
-                updateStatusWordInDelegate4(STATUS_ENUM.STATUS_STOP_ALL, 0, 0);
+                updateRunStatusInDelegate(STATUS_ENUM.STATUS_STOP_ALL, 0, 0);
 
                 System.Diagnostics.Stopwatch stopwatch = new System.Diagnostics.Stopwatch();
                 long totaltime = 0;
@@ -1168,7 +1168,7 @@ namespace CyvoVia
                     data = new Tof16xcan_device_class.SampleDataTypeDef();
                     ushort[] tempdis_uart = new ushort[SENSOR_SHOT_SIMPLE_COUNT];
                     if (isclosethtest) return;
-                    updateStatusWordInDelegate4(STATUS_ENUM.STATUS_SET_TOTALSTEP_VALUE, (int)step_count, 0);
+                    updateRunStatusInDelegate(STATUS_ENUM.STATUS_SET_TOTALSTEP_VALUE, (int)step_count, 0);
                     for (byte count = 1; count <= 8; count++)
                     {
                         if (isclosethtest) return;
@@ -1212,33 +1212,33 @@ namespace CyvoVia
                             sensorlist2data[count - 1].value_test_message[step_count - 1] = (ushort)(sensorlist2data[count - 1].value_test_message[step_count - 1] - ResiveTableOffset(sensorlist2data[count - 1].value_real[step_count - 1], stab));
                             sensorlist2data[count - 1].value_test_deviation[step_count - 1] = (short)(sensorlist2data[count - 1].value_real[step_count - 1] - sensorlist2data[count - 1].value_test_message[step_count - 1]);
                         }
-                        updateStatusWordInDelegate4(STATUS_ENUM.STATUS_SET_GRID_REFRESH, 0, 0);
+                        updateRunStatusInDelegate(STATUS_ENUM.STATUS_SET_GRID_REFRESH, 0, 0);
                     }
                     if (step_count != moto_step)
                     {
                         motodevObj.motoRunAsync(moto_addr, MOTO_DIR.MOTO_DIR_UP, moto_perstep_pwm);
                         while (motodevObj.getMotoState(moto_addr) != 0)
                         {
-                            updateStatusWordInDelegate4(STATUS_ENUM.STATUS_MOVING, 0, 0);
+                            updateRunStatusInDelegate(STATUS_ENUM.STATUS_MOVING, 0, 0);
                             if (isclosethtest) return;
                         }
-                        updateStatusWordInDelegate4(STATUS_ENUM.STATUS_STOP_ALL, 0, 0);
+                        updateRunStatusInDelegate(STATUS_ENUM.STATUS_STOP_ALL, 0, 0);
                     }
 
                     stopwatch.Stop();
                     totaltime = totaltime + stopwatch.ElapsedMilliseconds;
-                    updateStatusWordInDelegate4(STATUS_ENUM.STATUS_SET_RUN_TIME_VALUE, (int)step_count, stopwatch.ElapsedMilliseconds);
-                    updateStatusWordInDelegate4(STATUS_ENUM.STATUS_SET_TOTAL_TIME_VALUE, (int)step_count, totaltime);
+                    updateRunStatusInDelegate(STATUS_ENUM.STATUS_SET_RUN_TIME_VALUE, (int)step_count, stopwatch.ElapsedMilliseconds);
+                    updateRunStatusInDelegate(STATUS_ENUM.STATUS_SET_TOTAL_TIME_VALUE, (int)step_count, totaltime);
                 }
                 istesting = false;
                 isclosethtest = true;
-                updateStatusWordInDelegate4(STATUS_ENUM.STATUS_TEST_END, 0, 0);
+                updateRunStatusInDelegate(STATUS_ENUM.STATUS_TEST_END, 0, 0);
             }
             catch (Exception ex)
             {
                 istesting = false;
                 isclosethtest = true;
-                updateStatusWordInDelegate4(STATUS_ENUM.STATUS_FIND_HOME_NO, 0, 0);
+                updateRunStatusInDelegate(STATUS_ENUM.STATUS_FIND_HOME_NO, 0, 0);
                 System.Console.WriteLine(ex.Message);
             }
         }
@@ -1279,7 +1279,7 @@ namespace CyvoVia
                     isopenth1 = true;
                     if (th_connectscan1.IsAlive == false)
                     {
-                        th_connectscan1 = new System.Threading.Thread(ThreadMethod1);
+                        th_connectscan1 = new System.Threading.Thread(ScanThreadMethod1);
                         th_connectscan1.IsBackground = true;
                         th_connectscan1.Start();
                     }
@@ -1289,7 +1289,7 @@ namespace CyvoVia
                     isopenth2 = true;
                     if (th_connectscan2.IsAlive == false)
                     {
-                        th_connectscan2 = new System.Threading.Thread(ThreadMethod2);
+                        th_connectscan2 = new System.Threading.Thread(ScanThreadMethod2);
                         th_connectscan2.IsBackground = true;
                         th_connectscan2.Start();
                     }

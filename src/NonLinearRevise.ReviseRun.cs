@@ -141,7 +141,7 @@ namespace CyvoVia
                 // The flag must be cleared before the thread starts. The worker checks it at every
                 // wait and returns as soon as it is set.
                 isclosethrevise = false;
-                th_revise = new System.Threading.Thread(ThreadMethod3);
+                th_revise = new System.Threading.Thread(ReviseThreadMethod);
                 th_revise.IsBackground = true;
                 th_revise.Start();
             }
@@ -178,7 +178,7 @@ namespace CyvoVia
         /// sample every step going up, write the filtered tables, then re-measure every second
         /// point going down to verify. Any exception ends the run with status 1.
         /// </summary>
-        private void ThreadMethod3()
+        private void ReviseThreadMethod()
         {
             try
             {
@@ -190,13 +190,13 @@ namespace CyvoVia
                 int cnt = 0;
                 while (!isclosethrevise)
                 {
-                    updateStatusWordInDelegate4(9, 0, 0);
+                    updateRunStatusInDelegate(9, 0, 0);
                     if (!motodevObj.getSwitchState(moto_addr,1,out switch_state)){
                         // Twenty failed switch reads in a row, about 1 s at 50 ms each, end the
                         // run as a failure. Any successful read resets the count.
                         if(++cnt== 20) //switch no resive result
                         {
-                            updateStatusWordInDelegate4(1, 0, 0);
+                            updateRunStatusInDelegate(1, 0, 0);
                             return;
                         }
                     }
@@ -220,7 +220,7 @@ namespace CyvoVia
                 // pass, so the wait can be aborted.
                 while (motodevObj.getMotoState(moto_addr) != 0)//switch2 of motor dir
                 {
-                    updateStatusWordInDelegate4(10, 0, 0);
+                    updateRunStatusInDelegate(10, 0, 0);
                     if (isclosethrevise)
                         return;
                 }
@@ -244,7 +244,7 @@ namespace CyvoVia
                         sensorlist2data[i - 1].resiveresult &= uartdevObj2.ClearNonLinearTable();
                     }
                 }
-                updateStatusWordInDelegate4(8, 0, 0);
+                updateRunStatusInDelegate(8, 0, 0);
                 Stopwatch timer = new Stopwatch();
                 long sum_cost_time = 0;
                 //revise
@@ -257,7 +257,7 @@ namespace CyvoVia
                     UInt16[] tmp_result = new UInt16[SENSOR_SHOT_SIMPLE_COUNT];
                     if (isclosethrevise)
                         return;
-                    updateStatusWordInDelegate4(2, (byte)(j), 0);
+                    updateRunStatusInDelegate(2, (byte)(j), 0);
                     for (byte i = 1; i <= 8; i++)
                     {
                         if (isclosethrevise)
@@ -342,7 +342,7 @@ namespace CyvoVia
                                     sensorlist2data[i - 1].revise_table[sensorlist2data[i - 1].value_message[j - 1] / 10 / moto_per_step_dis] = sensorlist2data[i - 1].value_deviation[j - 1];
                             }
                         }
-                        updateStatusWordInDelegate4(4, 0, 0);
+                        updateRunStatusInDelegate(4, 0, 0);
                     }
                     // There is no move after the last point, so the rail ends at the top of the
                     // run, where the verify pass begins.
@@ -351,21 +351,21 @@ namespace CyvoVia
                         motodevObj.motoRunAsync(moto_addr, MOTO_DIR.MOTO_DIR_UP, moto_perstep_pwm);
                         while (motodevObj.getMotoState(moto_addr) != 0)
                         {
-                            updateStatusWordInDelegate4(7, 0, 0);
+                            updateRunStatusInDelegate(7, 0, 0);
                             if (isclosethrevise)
                                 return;
                         }
-                        updateStatusWordInDelegate4(8, 0, 0);
+                        updateRunStatusInDelegate(8, 0, 0);
                     }
                     timer.Stop();
                     sum_cost_time += timer.ElapsedMilliseconds;
                     // Reports the time for this step and the running total. The step number is
                     // sent as a byte, so it is shown mod 256.
-                    updateStatusWordInDelegate4(5, (byte)j, timer.ElapsedMilliseconds);
-                    updateStatusWordInDelegate4(6, (byte)j, sum_cost_time);
+                    updateRunStatusInDelegate(5, (byte)j, timer.ElapsedMilliseconds);
+                    updateRunStatusInDelegate(6, (byte)j, sum_cost_time);
                 }
 
-                updateStatusWordInDelegate4(11, 0, 0);
+                updateRunStatusInDelegate(11, 0, 0);
                 for (byte i = 1; i <= 8; i++)
                 {
                     if (isclosethrevise)
@@ -406,7 +406,7 @@ namespace CyvoVia
                     }
                 }
 
-                updateStatusWordInDelegate4(12, 0, 0);
+                updateRunStatusInDelegate(12, 0, 0);
 
                 //test
                 for (int j = (int)moto_step; j >= 0; j-=2)
@@ -420,7 +420,7 @@ namespace CyvoVia
                     UInt16[] tmp_result = new UInt16[SENSOR_SHOT_SIMPLE_COUNT];
                     if (isclosethrevise)
                         return;
-                    updateStatusWordInDelegate4(13, count, 0);
+                    updateRunStatusInDelegate(13, count, 0);
                     for (byte i = 1; i <= 8; i++)
                     {
                         if (isclosethrevise)
@@ -468,7 +468,7 @@ namespace CyvoVia
                             sensorlist2data[i - 1].value_test_message[j - 1] -= (UInt16)(ResiveTableOffset(sensorlist2data[i - 1].value_real[j - 1],mode));
                             sensorlist2data[i - 1].value_test_deviation[j - 1] = (Int16)(sensorlist2data[i - 1].value_real[j - 1] - sensorlist2data[i - 1].value_test_message[j - 1]);
                         }
-                        updateStatusWordInDelegate4(4, 0, 0);
+                        updateRunStatusInDelegate(4, 0, 0);
                     }
                     if (j>1)
                     {
@@ -477,16 +477,16 @@ namespace CyvoVia
                         motodevObj.motoRunAsync(moto_addr, MOTO_DIR.MOTO_DIR_DOWN, (j == 2)?moto_perstep_pwm: moto_perstep_pwm*2);
                         while (motodevObj.getMotoState(moto_addr) != 0)
                         {
-                            updateStatusWordInDelegate4(7, 0, 0);
+                            updateRunStatusInDelegate(7, 0, 0);
                             if (isclosethrevise)
                                 return;
                         }
-                        updateStatusWordInDelegate4(8, 0, 0);
+                        updateRunStatusInDelegate(8, 0, 0);
                     }
                     timer.Stop();
                     sum_cost_time += timer.ElapsedMilliseconds;
-                    updateStatusWordInDelegate4(5, count , timer.ElapsedMilliseconds);
-                    updateStatusWordInDelegate4(14, count, sum_cost_time);
+                    updateRunStatusInDelegate(5, count , timer.ElapsedMilliseconds);
+                    updateRunStatusInDelegate(14, count, sum_cost_time);
                 }
 
                 byte record_result = 0;
@@ -501,7 +501,7 @@ namespace CyvoVia
                             return;
                         record_cnt -= 5;
                         Thread.Sleep(5);
-                        updateStatusWordInDelegate4(15, (byte)(record_cnt / 1000 + 1), 0);
+                        updateRunStatusInDelegate(15, (byte)(record_cnt / 1000 + 1), 0);
                     }
                     if (isrecording == false)
                     {
@@ -537,7 +537,7 @@ namespace CyvoVia
                         // Status 2 means recording started, 1 means the wait timed out, and 0
                         // means no recording was requested.
                         record_result = 2;
-                        th_recordfile = new Thread(RecordThreadMethod5);
+                        th_recordfile = new Thread(RecordThreadMethod);
                         th_recordfile.IsBackground = true;
                         th_recordfile.Start();
                     }
@@ -550,13 +550,13 @@ namespace CyvoVia
                 // Both flags are set on normal completion too, so the UI sees the run as finished.
                 isrevising = false;
                 isclosethrevise = true;
-                updateStatusWordInDelegate4(3, record_result, 0);
+                updateRunStatusInDelegate(3, record_result, 0);
             }
             catch (System.Exception e)
             {
                 isrevising = false;
                 isclosethrevise = true;
-                updateStatusWordInDelegate4(1, 0, 0);
+                updateRunStatusInDelegate(1, 0, 0);
                 Console.WriteLine(e.Message);
             }
         }
@@ -565,7 +565,7 @@ namespace CyvoVia
         /// Writes one CSV block per sensor that passed, with one row per sample point. Status 115
         /// reports 1 if any sensor was written and 2 if none was.
         /// </summary>
-        private void RecordThreadMethod5() {
+        private void RecordThreadMethod() {
             if (isrecording)
             {
                 bool saveresult = false;
@@ -600,7 +600,7 @@ namespace CyvoVia
                     }
                 }
                 isrecording = false;
-                updateStatusWordInDelegate4(115, (byte)(saveresult ? 1 : 2), 0);
+                updateRunStatusInDelegate(115, (byte)(saveresult ? 1 : 2), 0);
             }
         }
 
@@ -787,7 +787,7 @@ namespace CyvoVia
 
         private void cb_deviceList_DropDownClosed(object sender, EventArgs e)
         {
-            updateStatusWordInDelegate4(4, 0, 0);
+            updateRunStatusInDelegate(4, 0, 0);
         }
 
 

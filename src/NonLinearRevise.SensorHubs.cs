@@ -12,13 +12,13 @@ namespace CyvoVia
     public partial class NonLinearRevise : Form
     {
         #region 控件使能委托和功能实现
-        private delegate void updateStatusStripDelegate3(byte arg1);
+        private delegate void updateScanDoneDelegate(byte hub);
         /// <summary>
         /// Runs on the UI thread; scan threads call it with their hub number (1 or 2) after each
         /// full sweep of eight UART channels. Only the hub recorded in Switch_Com re-enables the
         /// start buttons, so a sweep on the other hub cannot unlock them.
         /// </summary>
-        private void updateStatusWordInDelegate3(byte arg1)
+        private void updateScanDoneInDelegate(byte hub)
         {
             try
             {
@@ -26,7 +26,7 @@ namespace CyvoVia
                 {
                     // Invoke blocks the scan thread until the UI thread has run this call, so a
                     // thread that calls it waits on the UI thread.
-                    this.Invoke(new updateStatusStripDelegate3(updateStatusWordInDelegate3), new object[] { arg1 });
+                    this.Invoke(new updateScanDoneDelegate(updateScanDoneInDelegate), new object[] { hub });
                 }
                 else {
                     // While the rail resets, the buttons stay locked until the reset ends.
@@ -35,11 +35,11 @@ namespace CyvoVia
                     // Both buttons stay disabled after a connect until the most recently connected
                     // hub finishes one complete sweep, so a run never starts before the sensor
                     // list has been filled once.
-                    if (arg1 == Switch_Com)
+                    if (hub == Switch_Com)
                         if (!bt_startrevise.Enabled)
                             bt_startrevise.Enabled = true;
 
-                    if (arg1 == Switch_Com)
+                    if (hub == Switch_Com)
                         if (!bt_starttest.Enabled)
                             bt_starttest.Enabled = true;
                 }
@@ -190,7 +190,7 @@ namespace CyvoVia
                             // The flag must be set before the thread starts, or its while loop
                             // exits at once.
                             isopenth1 = true;
-                            th_connectscan1 = new Thread(new ThreadStart(ThreadMethod1));
+                            th_connectscan1 = new Thread(new ThreadStart(ScanThreadMethod1));
                             th_connectscan1.IsBackground = true;
                             th_connectscan1.Start();
                         }
@@ -230,7 +230,7 @@ namespace CyvoVia
                         rtb_outputinfo.AppendText("端口" + assign_sensor_port1_str + "的UART" + sensorlist1data[i].portid.ToString() + "断开!" + '\n');
 
                         Remove_DeviceList(assign_sensor_port1_str + " UART" + (i + 1).ToString() + "-1");
-                        updateStatusWordInDelegate4(4, 0, 0);
+                        updateRunStatusInDelegate(4, 0, 0);
 
                         dev1no_array[i].Text = null;
                         ver1no_array[i].Text = null;
@@ -321,12 +321,12 @@ namespace CyvoVia
                     if (outinfo == "断开")
                     {
                         Remove_DeviceList(assign_sensor_port1_str_temp + " UART" + (pos + 1).ToString() + "-1");
-                        updateStatusWordInDelegate4(4, 0, 0);
+                        updateRunStatusInDelegate(4, 0, 0);
                     }
                     else
                     {
                         Add_DeviceList(assign_sensor_port1_str_temp + " UART" + (pos + 1).ToString() + "-1");
-                        updateStatusWordInDelegate4(4, 0, 0);
+                        updateRunStatusInDelegate(4, 0, 0);
                     }
                 }
             }
@@ -344,7 +344,7 @@ namespace CyvoVia
         /// Polls hub 1's eight UART channels in order, about every 100 ms plus the device call
         /// time, until isopenth1 is cleared. A channel counts as present when StopSample succeeds.
         /// </summary>
-        private void ThreadMethod1()
+        private void ScanThreadMethod1()
         {
             while (isopenth1)
             {
@@ -419,7 +419,7 @@ namespace CyvoVia
                     }
                 }
                 // Reports a completed sweep for hub 1, which may re-enable the start buttons.
-                updateStatusWordInDelegate3(1);
+                updateScanDoneInDelegate(1);
                 Thread.Sleep(100);
             }
         }
@@ -546,7 +546,7 @@ namespace CyvoVia
                             bt_starttest.Enabled = false;
 
                             isopenth2 = true;
-                            th_connectscan2 = new Thread(new ThreadStart(ThreadMethod2));
+                            th_connectscan2 = new Thread(new ThreadStart(ScanThreadMethod2));
                             th_connectscan2.IsBackground = true;
                             th_connectscan2.Start();
                         }
@@ -578,7 +578,7 @@ namespace CyvoVia
                         rtb_outputinfo.AppendText("端口" + assign_sensor_port2_str + "的UART" + sensorlist2data[i].portid.ToString() + "断开!" + '\n');
                        
                         Remove_DeviceList(assign_sensor_port2_str + " UART" + (i + 1).ToString() + "-2");
-                        updateStatusWordInDelegate4(4, 0, 0);
+                        updateRunStatusInDelegate(4, 0, 0);
 
                         dev2no_array[i].Text = null;
                         ver2no_array[i].Text = null;
@@ -658,12 +658,12 @@ namespace CyvoVia
                     if (outinfo == "断开")
                     {
                         Remove_DeviceList(assign_sensor_port2_str_temp + " UART" + (pos + 1).ToString() + "-2");
-                        updateStatusWordInDelegate4(4, 0, 0);
+                        updateRunStatusInDelegate(4, 0, 0);
                     }
                     else
                     {
                         Add_DeviceList(assign_sensor_port2_str_temp + " UART" + (pos + 1).ToString() + "-2");                      
-                        updateStatusWordInDelegate4(4, 0, 0);
+                        updateRunStatusInDelegate(4, 0, 0);
                     }
                 }
             }
@@ -678,10 +678,10 @@ namespace CyvoVia
         #region 线程2:用来传感器二
 
         /// <summary>
-        /// Same polling scheme as ThreadMethod1 over hub 2's channels 1..8, and the same
+        /// Same polling scheme as ScanThreadMethod1 over hub 2's channels 1..8, and the same
         /// once-per-connection info read.
         /// </summary>
-        private void ThreadMethod2()
+        private void ScanThreadMethod2()
         {
             while (isopenth2)
             {
@@ -739,7 +739,7 @@ namespace CyvoVia
                     }
                 }
                 // Reports a completed sweep for hub 2.
-                updateStatusWordInDelegate3(2);
+                updateScanDoneInDelegate(2);
                 Thread.Sleep(100);
             }
         }
@@ -766,24 +766,24 @@ namespace CyvoVia
         /// <summary>
         /// 电机处理操作的状态运行步数
         /// </summary>
-        private delegate void updateStatusStripDelegate4(byte arg1,int obj2,long time);
+        private delegate void updateRunStatusDelegate(byte status,int value,long time);
         /// <summary>
-        /// Single UI-thread entry point for run progress. arg1 selects the action, obj2 is a step
+        /// Single UI-thread entry point for run progress. status selects the action, value is a step
         /// number or status code, and time is in milliseconds. Codes 1–15 belong to calibration and
         /// 113–116 to testing.
         /// </summary>
-        private void updateStatusWordInDelegate4(byte arg1,int obj2,long time)
+        private void updateRunStatusInDelegate(byte status,int value,long time)
         {            
             try
             {
                 if (this.InvokeRequired)
                 {
-                    this.Invoke(new updateStatusStripDelegate4(updateStatusWordInDelegate4),
-                        new object[] { arg1, obj2,time });
+                    this.Invoke(new updateRunStatusDelegate(updateRunStatusInDelegate),
+                        new object[] { status, value,time });
                 }
                 else
                 {
-                    switch (arg1)
+                    switch (status)
                     { 
                         case 1://异常
                             // On an error or at the end of a run, the run flags are cleared and
@@ -808,7 +808,7 @@ namespace CyvoVia
                                 // so there is never a second scan thread for one hub.
                                 if (!th_connectscan1.IsAlive)
                                 {
-                                    th_connectscan1 = new Thread(new ThreadStart(ThreadMethod1));
+                                    th_connectscan1 = new Thread(new ThreadStart(ScanThreadMethod1));
                                     th_connectscan1.IsBackground = true;
                                     th_connectscan1.Start();
                                 }    
@@ -818,7 +818,7 @@ namespace CyvoVia
                                 isopenth2 = true;
                                 if (!th_connectscan2.IsAlive)
                                 {
-                                    th_connectscan2 = new Thread(new ThreadStart(ThreadMethod2));
+                                    th_connectscan2 = new Thread(new ThreadStart(ScanThreadMethod2));
                                     th_connectscan2.IsBackground = true;
                                     th_connectscan2.Start();
                                 }
@@ -826,20 +826,20 @@ namespace CyvoVia
                             }
                             break;
                         case 2://正常运行
-                            tb_currentstepcount.Text = obj2.ToString();
+                            tb_currentstepcount.Text = value.ToString();
                             // Remaining steps = moto_step - current, e.g. moto_step 40, step 15
                             // leaves 25.
-                            tb_surplusstepcount.Text = (moto_step - obj2).ToString();
+                            tb_surplusstepcount.Text = (moto_step - value).ToString();
                             break;
                         case 3://校正完成
                             isrevising = false;
                             isclosethrevise = true;
                             bt_motoscramstop.Enabled = false;
                             bt_motoreset.Enabled = true;                            
-                            // obj2 reports the file result: 0 no file action, 1 write failed, 2
+                            // value reports the file result: 0 no file action, 1 write failed, 2
                             // file recording started. Other values leave the status label
                             // unchanged.
-                            switch (obj2)
+                            switch (value)
                             { 
                                 case 0:
                                     lb_motostate.Text = "校正完成！";
@@ -863,7 +863,7 @@ namespace CyvoVia
                                 isopenth1 = true;
                                 if (!th_connectscan1.IsAlive)
                                 {
-                                    th_connectscan1 = new Thread(new ThreadStart(ThreadMethod1));
+                                    th_connectscan1 = new Thread(new ThreadStart(ScanThreadMethod1));
                                     th_connectscan1.IsBackground = true;
                                     th_connectscan1.Start();
                                 }
@@ -892,7 +892,7 @@ namespace CyvoVia
                                 isopenth2 = true;
                                 if (!th_connectscan2.IsAlive)
                                 {
-                                    th_connectscan2 = new Thread(new ThreadStart(ThreadMethod2));
+                                    th_connectscan2 = new Thread(new ThreadStart(ScanThreadMethod2));
                                     th_connectscan2.IsBackground = true;
                                     th_connectscan2.Start();
                                 }
@@ -974,10 +974,10 @@ namespace CyvoVia
                         case 5://第几步所用时间（单点执行）
                             // Milliseconds are shown as seconds with three decimals, e.g. 1234 ms
                             // gives "1.234s".
-                            lb_pertime.Text = "第" + obj2.ToString() + "步所用时长："+(time/1000f).ToString("f3")+"s";
+                            lb_pertime.Text = "第" + value.ToString() + "步所用时长："+(time/1000f).ToString("f3")+"s";
                             break;
                         case 6://总步数所用时间（三种功能均用，表示总共的步数）
-                            lb_alltime.Text = obj2.ToString() + "步总时长："+(time/1000f).ToString("f3")+"s";
+                            lb_alltime.Text = value.ToString() + "步总时长："+(time/1000f).ToString("f3")+"s";
                             break;
 
                         case 7://三种运行规则的不同提示转化                            
@@ -1005,16 +1005,16 @@ namespace CyvoVia
                             break;
 
                         case 13:
-                            tb_currentstepcount.Text = obj2.ToString();
+                            tb_currentstepcount.Text = value.ToString();
                             // In this phase the step total is moto_step/2+1 with integer division,
                             // e.g. moto_step 40, step 5 leaves 16.
-                            tb_surplusstepcount.Text = (moto_step/2+1-obj2).ToString();
+                            tb_surplusstepcount.Text = (moto_step/2+1-value).ToString();
                             break;
                         case 14:
-                            lb_alltime.Text = obj2.ToString() + "步总时长：" + (time / 1000f).ToString("f3") + "s";
+                            lb_alltime.Text = value.ToString() + "步总时长：" + (time / 1000f).ToString("f3") + "s";
                             break;
                         case 15:
-                            lb_motostate.Text = "上次文件记录还在进行，等待"+obj2.ToString()+"s。";
+                            lb_motostate.Text = "上次文件记录还在进行，等待"+value.ToString()+"s。";
                             break;
                         //非线性测试界面相关指令
                         case 113://异常
@@ -1037,7 +1037,7 @@ namespace CyvoVia
                                 isopenth1 = true;
                                 if (!th_connectscan1.IsAlive)
                                 {
-                                    th_connectscan1 = new Thread(new ThreadStart(ThreadMethod1));
+                                    th_connectscan1 = new Thread(new ThreadStart(ScanThreadMethod1));
                                     th_connectscan1.IsBackground = true;
                                     th_connectscan1.Start();
                                 }
@@ -1048,7 +1048,7 @@ namespace CyvoVia
                                 isopenth2 = true;
                                 if (!th_connectscan2.IsAlive)
                                 {
-                                    th_connectscan2 = new Thread(new ThreadStart(ThreadMethod2));
+                                    th_connectscan2 = new Thread(new ThreadStart(ScanThreadMethod2));
                                     th_connectscan2.IsBackground = true;
                                     th_connectscan2.Start();
                                 }
@@ -1072,7 +1072,7 @@ namespace CyvoVia
                                 isopenth1 = true;
                                 if (!th_connectscan1.IsAlive)
                                 {
-                                    th_connectscan1 = new Thread(new ThreadStart(ThreadMethod1));
+                                    th_connectscan1 = new Thread(new ThreadStart(ScanThreadMethod1));
                                     th_connectscan1.IsBackground = true;
                                     th_connectscan1.Start();
                                 }
@@ -1083,7 +1083,7 @@ namespace CyvoVia
                                 isopenth2 = true;
                                 if (!th_connectscan2.IsAlive)
                                 {
-                                    th_connectscan2 = new Thread(new ThreadStart(ThreadMethod2));
+                                    th_connectscan2 = new Thread(new ThreadStart(ScanThreadMethod2));
                                     th_connectscan2.IsBackground = true;
                                     th_connectscan2.Start();
                                 }
@@ -1091,18 +1091,18 @@ namespace CyvoVia
                             }
                             break;
                         case 115://记录文件结果
-                            // obj2 == 1 means the record file was written; any other value is
+                            // value == 1 means the record file was written; any other value is
                             // shown as "no record needed".
-                            lb_motostate.Text = obj2==1?"记录文件完成！":"无需记录文件";
+                            lb_motostate.Text = value==1?"记录文件完成！":"无需记录文件";
                             break;
                         case 116://复位电机
                             bt_motoscramstop.Enabled = false;
                             bt_startrevise.Enabled = true;
                             bt_starttest.Enabled = true;
                             bt_motoreset.Enabled = true;                                                        
-                            // obj2 == 0 means the reset succeeded; any other value means it
+                            // value == 0 means the reset succeeded; any other value means it
                             // failed. The scan threads are not restarted here.
-                            lb_motostate.Text = obj2 == 0 ? "复位结束" : "复位失败";
+                            lb_motostate.Text = value == 0 ? "复位结束" : "复位失败";
                             break;
                     }
                 }

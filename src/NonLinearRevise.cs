@@ -16,7 +16,7 @@ namespace CyvoVia
     {
         /// <summary>
         /// The arrays built here are indexed by sensor slot, so entry i of each array belongs to
-        /// the same slot. Each holds SENSOR_SACN_NUM (8) controls.
+        /// the same slot. Each holds SENSOR_SCAN_NUM (8) controls.
         /// </summary>
         public NonLinearRevise()
         {
@@ -51,7 +51,7 @@ namespace CyvoVia
 
         }
         //---------------------------------------------------------------------
-        public const int SENSOR_SACN_NUM = 8;         //最多扫描数量
+        public const int SENSOR_SCAN_NUM = 8;         //最多扫描数量
         //---------------------------------------------------------------------
         //变量区
         //---------------------------------------------------------------------
@@ -105,8 +105,8 @@ namespace CyvoVia
         private bool port2isconnect = false;
         private byte sensorconnect1number = 0;
         private byte sensorconnect2number = 0;
-        private SensorData[] sensorlist1data = new SensorData[SENSOR_SACN_NUM];                  //最多8个传感器数据
-        private SensorData[] sensorlist2data = new SensorData[SENSOR_SACN_NUM];                  //最多8个传感器数据 
+        private SensorData[] sensorlist1data = new SensorData[SENSOR_SCAN_NUM];                  //最多8个传感器数据
+        private SensorData[] sensorlist2data = new SensorData[SENSOR_SCAN_NUM];                  //最多8个传感器数据 
         private TextBox[] dev1no_array;
         private TextBox[] ver1no_array;
         private GroupBox[] gb1_array;
@@ -128,7 +128,7 @@ namespace CyvoVia
         private byte Switch_Com = 0;
         private Thread th_resetstatus = null;
         /// <summary>
-        /// This is true when no reset polling is running. Setting it true tells ResetThreadMethod6
+        /// This is true when no reset polling is running. Setting it true tells ResetThreadMethod
         /// to leave its loop.
         /// </summary>
         private bool isclosethreset = true;
@@ -150,8 +150,8 @@ namespace CyvoVia
         private uint moto_perstep_pwm = 0;
 
         //数据记录
-        private SensorData[] recorddata1 = new SensorData[SENSOR_SACN_NUM];
-        private SensorData[] recorddata2 = new SensorData[SENSOR_SACN_NUM];
+        private SensorData[] recorddata1 = new SensorData[SENSOR_SCAN_NUM];
+        private SensorData[] recorddata2 = new SensorData[SENSOR_SCAN_NUM];
         private bool isrecording = false;
         private Thread th_recordfile = null;
         LogUtil log = new LogUtil();
@@ -416,13 +416,13 @@ namespace CyvoVia
             // The ini file is read from the working directory, which may not be the executable's
             // folder.
             String path = Directory.GetCurrentDirectory();
-            String Local_System_string_part2 = System.IO.Path.Combine(path, "system.ini");
-            IniFileClass.Ini_Open(Local_System_string_part2);
+            String IniFilePath = System.IO.Path.Combine(path, "system.ini");
+            IniFileClass.Ini_Open(IniFilePath);
 
             // Each key follows the same pattern. A valid value is copied into its text box. A
             // missing or invalid value writes the default back to the file, and the text box keeps
             // whatever it already held.
-            string start_offset_temp = IniFileClass.Ini_Read("REVISE", "startoffset", Local_System_string_part2);
+            string start_offset_temp = IniFileClass.Ini_Read("REVISE", "startoffset", IniFilePath);
             try
             {
                 // This local is only parsed to check the value. The start_offset field is not set
@@ -432,10 +432,10 @@ namespace CyvoVia
             }
             catch (Exception e)
             {
-                IniFileClass.Ini_Write("REVISE", "startoffset", "1000", Local_System_string_part2);
+                IniFileClass.Ini_Write("REVISE", "startoffset", "1000", IniFilePath);
                 Console.WriteLine(e.Message);
             }
-            string moto_perstep_dis_temp = IniFileClass.Ini_Read("REVISE", "step", Local_System_string_part2);
+            string moto_perstep_dis_temp = IniFileClass.Ini_Read("REVISE", "step", IniFilePath);
             try
             {
                 // Step must fit in a byte and must not be 0. A zero step would never advance the
@@ -444,14 +444,14 @@ namespace CyvoVia
                 if (moto_perstep_dis > 0)
                     tb_distep.Text = moto_perstep_dis_temp;
                 else
-                    IniFileClass.Ini_Write("REVISE", "step", "10", Local_System_string_part2);
+                    IniFileClass.Ini_Write("REVISE", "step", "10", IniFilePath);
             }
             catch (Exception e)
             {
-                IniFileClass.Ini_Write("REVISE", "step", "10", Local_System_string_part2);
+                IniFileClass.Ini_Write("REVISE", "step", "10", IniFilePath);
                 Console.WriteLine(e.Message);
             }
-            string motostartpos_temp = IniFileClass.Ini_Read("REVISE", "startpos", Local_System_string_part2);
+            string motostartpos_temp = IniFileClass.Ini_Read("REVISE", "startpos", IniFilePath);
             try
             {
                 uint moto_start_pos = Convert.ToUInt32(motostartpos_temp);
@@ -459,10 +459,10 @@ namespace CyvoVia
             }
             catch (Exception e)
             {
-                IniFileClass.Ini_Write("REVISE", "startpos", "50", Local_System_string_part2);
+                IniFileClass.Ini_Write("REVISE", "startpos", "50", IniFilePath);
                 Console.WriteLine(e.Message);
             }
-            string distance_temp = IniFileClass.Ini_Read("REVISE", "rundistance", Local_System_string_part2);
+            string distance_temp = IniFileClass.Ini_Read("REVISE", "rundistance", IniFilePath);
             try
             {
                 uint distance = Convert.ToUInt32(distance_temp);
@@ -471,11 +471,11 @@ namespace CyvoVia
                 if (distance != 0)
                     tb_motorundistance.Text = distance_temp;
                 else
-                    IniFileClass.Ini_Write("REVISE", "rundistance", "200", Local_System_string_part2);
+                    IniFileClass.Ini_Write("REVISE", "rundistance", "200", IniFilePath);
             }
             catch (Exception e)
             {
-                IniFileClass.Ini_Write("REVISE", "rundistance", "200", Local_System_string_part2);
+                IniFileClass.Ini_Write("REVISE", "rundistance", "200", IniFilePath);
                 Console.WriteLine(e.Message);
             }
 
@@ -525,17 +525,17 @@ namespace CyvoVia
         private void AutoConnectMoto()
         {
             UARTTransportClass transportObject = new UARTTransportClass("UART");
-            serial_port_conf_t port_1 = new serial_port_conf_t();
+            serial_port_conf_t serialParams = new serial_port_conf_t();
             // The motor link is always 8 data bits, even parity, 1 stop bit. Only the baud rate
             // and port are searched.
-            port_1.dataBits = 8;
-            port_1.parity = Parity.Even;
-            port_1.stopBit = StopBits.One;
+            serialParams.dataBits = 8;
+            serialParams.parity = Parity.Even;
+            serialParams.stopBit = StopBits.One;
             // The outer loop goes through baud rates in list order, and the inner loop tries every
             // port at that rate. The first pair that connects wins, and both loops stop.
             for (int i = 0; i < cb_motobaudrate.Items.Count; i++)
             {
-                port_1.bauddRate = Convert.ToInt32(cb_motobaudrate.Items[i].ToString());
+                serialParams.bauddRate = Convert.ToInt32(cb_motobaudrate.Items[i].ToString());
                 string[] ports_tmp = System.IO.Ports.SerialPort.GetPortNames();
                 cb_motoport.Items.Clear();
                 foreach (string port_name in ports_tmp)
@@ -544,8 +544,8 @@ namespace CyvoVia
                 }
                 for (ushort count = 0; count < ports_tmp.Length; count++)
                 {
-                    port_1.portName = ports_tmp[count];
-                    transportObject.setTransportPara(port_1);
+                    serialParams.portName = ports_tmp[count];
+                    transportObject.setTransportPara(serialParams);
                     motodevObj.setTransportObj(transportObject);
                     // connect() is tried on each port in turn. Ports that are in use or don't
                     // answer simply return false.
@@ -995,7 +995,7 @@ namespace CyvoVia
             motodevObj.motoRunToTermination(moto_addr);//负方向无限步移动至下限位置
             lb_motostate.Text = "正在复位中...";
             isclosethreset = false;
-            th_resetstatus = new Thread(new ThreadStart(ResetThreadMethod6));
+            th_resetstatus = new Thread(new ThreadStart(ResetThreadMethod));
             // As a background thread, it won't keep the process alive on exit.
             th_resetstatus.IsBackground = true;
             th_resetstatus.Start();
@@ -1005,7 +1005,7 @@ namespace CyvoVia
         /// Polls switch 1 every 50 ms. A state of 0 means the switch has been reached. Twenty read
         /// failures in a row (about 1 s) end the polling.
         /// </summary>
-        private void ResetThreadMethod6()
+        private void ResetThreadMethod()
         {
             byte resultstate = 1;
             int faultcount = 0;
@@ -1036,7 +1036,7 @@ namespace CyvoVia
             if (resultstate == 0 || faultcount == 20)
             {
                 isclosethreset = true;
-                updateStatusWordInDelegate4((byte)StatusWordDelegateName.MOTO_RESET_STATUS, resultstate, 0);
+                updateRunStatusInDelegate((byte)StatusWordDelegateName.MOTO_RESET_STATUS, resultstate, 0);
             }
         }
         //急停

@@ -150,7 +150,7 @@ namespace CyvoVia
             bt_getcanotherparam.TabIndex = 77;
             bt_getcanotherparam.Text = "获取";
             bt_getcanotherparam.UseVisualStyleBackColor = false;
-            bt_getcanotherparam.Click += bt_getcanotherparam_Click_1;
+            bt_getcanotherparam.Click += bt_getcanotherparam_Click;
             // 
             // rb_profileseldisable
             // 
@@ -189,7 +189,7 @@ namespace CyvoVia
             bt_profilesel.TabIndex = 74;
             bt_profilesel.Text = "设置";
             bt_profilesel.UseVisualStyleBackColor = false;
-            bt_profilesel.Click += bt_profilesel_Click_1;
+            bt_profilesel.Click += bt_profilesel_Click;
             // 
             // bt_tempp2
             // 
@@ -203,7 +203,7 @@ namespace CyvoVia
             bt_tempp2.TabIndex = 73;
             bt_tempp2.Text = "设置";
             bt_tempp2.UseVisualStyleBackColor = false;
-            bt_tempp2.Click += bt_tempp2_Click_1;
+            bt_tempp2.Click += bt_tempp2_Click;
             // 
             // bt_tempp1
             // 
@@ -217,7 +217,7 @@ namespace CyvoVia
             bt_tempp1.TabIndex = 72;
             bt_tempp1.Text = "设置";
             bt_tempp1.UseVisualStyleBackColor = false;
-            bt_tempp1.Click += bt_tempp1_Click_1;
+            bt_tempp1.Click += bt_tempp1_Click;
             // 
             // tb_phasebase
             // 

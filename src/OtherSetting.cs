@@ -90,7 +90,7 @@ namespace CyvoVia
         {
         }
 
-        private void bt_getcanotherparam_Click_1(object sender, EventArgs e)
+        private void bt_getcanotherparam_Click(object sender, EventArgs e)
         {
             // This is the only path that reports a read failure to the user. The call from Load
             // ignores the result.
@@ -412,7 +412,7 @@ namespace CyvoVia
         /// Sends temp_p1, shown under the quadratic-coefficient label in label8. Reachable only by
         /// superusers.
         /// </summary>
-        private void bt_tempp1_Click_1(object sender, EventArgs e)
+        private void bt_tempp1_Click(object sender, EventArgs e)
         {
             bool flag = false;
             try
@@ -458,7 +458,7 @@ namespace CyvoVia
         /// Sends temp_p2, shown under the linear-coefficient label in label9. Reachable only by
         /// superusers.
         /// </summary>
-        private void bt_tempp2_Click_1(object sender, EventArgs e)
+        private void bt_tempp2_Click(object sender, EventArgs e)
         {
             bool flag = false;
             try
@@ -504,7 +504,7 @@ namespace CyvoVia
         /// There is no try block here, because nothing is parsed. The value comes only from which
         /// radio button is checked.
         /// </summary>
-        private void bt_profilesel_Click_1(object sender, EventArgs e)
+        private void bt_profilesel_Click(object sender, EventArgs e)
         {
             bool flag = false;
             bool loadprofileenable=false;

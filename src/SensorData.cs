@@ -20,7 +20,7 @@ namespace CyvoVia
     }
 
     /// <summary>
-    /// updateStatusWordInDelegate4 的状态码 / Status codes of updateStatusWordInDelegate4.
+    /// updateRunStatusInDelegate 的状态码 / Status codes of updateRunStatusInDelegate.
     /// </summary>
     static class STATUS_ENUM
     {

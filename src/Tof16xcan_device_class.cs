@@ -465,7 +465,7 @@ namespace CyvoVia
         /// </summary>
         public bool Stop_All_Sample()
         {
-            bool iszeconsuccessful = false;
+            bool isstopsuccessful = false;
             byte[] buff = new byte[8];
             byte[] out_buff = new byte[12];
 
@@ -480,7 +480,7 @@ namespace CyvoVia
                     // 0x01 marks acknowledgement.
                     if (out_buff[7] == 0x01)
                     {
-                        iszeconsuccessful = true;
+                        isstopsuccessful = true;
                         
                     }
                     else
@@ -489,10 +489,10 @@ namespace CyvoVia
                     }
                 }else
                 {
-                    return iszeconsuccessful;
+                    return isstopsuccessful;
                 }
             }
-            return iszeconsuccessful;
+            return isstopsuccessful;
         }
 
         /// <summary>

@@ -85,7 +85,7 @@ namespace CyvoVia
             this.rdb_can.TabIndex = 15;
             this.rdb_can.Text = "CAN";
             this.rdb_can.UseVisualStyleBackColor = true;
-            this.rdb_can.CheckedChanged += new System.EventHandler(this.radioButton2_CheckedChanged);
+            this.rdb_can.CheckedChanged += new System.EventHandler(this.rdb_can_CheckedChanged);
             // 
             // rdb_uart
             // 
@@ -98,7 +98,7 @@ namespace CyvoVia
             this.rdb_uart.TabStop = true;
             this.rdb_uart.Text = "UART";
             this.rdb_uart.UseVisualStyleBackColor = true;
-            this.rdb_uart.CheckedChanged += new System.EventHandler(this.radioButton1_CheckedChanged);
+            this.rdb_uart.CheckedChanged += new System.EventHandler(this.rdb_uart_CheckedChanged);
             // 
             // btn_scan_port
             // 
@@ -148,8 +148,8 @@ namespace CyvoVia
             this.cb_port.Name = "cb_port";
             this.cb_port.Size = new System.Drawing.Size(83, 20);
             this.cb_port.TabIndex = 1;
-            this.cb_port.DropDown += new System.EventHandler(this.autoscan_Click);
-            this.cb_port.DropDownClosed += new System.EventHandler(this.autoscanclose_Click);
+            this.cb_port.DropDown += new System.EventHandler(this.cb_port_DropDown);
+            this.cb_port.DropDownClosed += new System.EventHandler(this.cb_port_DropDownClosed);
             // 
             // btn_confirm
             // 
@@ -250,7 +250,7 @@ namespace CyvoVia
             this.MainMenuStrip = this.menuStrip1;
             this.MaximizeBox = false;
             this.Name = "TransportConfig";
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.TransportConfig_Load);
             this.gb_connectparam.ResumeLayout(false);
             this.gb_connectparam.PerformLayout();
             this.menuStrip1.ResumeLayout(false);

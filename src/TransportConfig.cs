@@ -155,7 +155,7 @@ namespace CyvoVia
             is_continue_execute = value;
         }
         //窗口加载函数//
-        private void Form1_Load(object sender, EventArgs e)
+        private void TransportConfig_Load(object sender, EventArgs e)
         {
             //获取全局对象的示例//
             global = SharedObjects.getInstance();
@@ -176,13 +176,13 @@ namespace CyvoVia
             this.KeyDown += FrmTConfig_KeyDown;            
             //初始化端口号COMBOXBOX//
             cb_port.Items.Clear();
-            string[] D1 = SerialPort.GetPortNames();
-            foreach (string strDisplayName in D1)
+            string[] port_names = SerialPort.GetPortNames();
+            foreach (string strDisplayName in port_names)
             {
                 cb_port.Items.Add(strDisplayName);
             }
-            if ((D1.Length != 0) && (!String.IsNullOrEmpty(D1[0])))
-                cb_port.Text = D1[0];
+            if ((port_names.Length != 0) && (!String.IsNullOrEmpty(port_names[0])))
+                cb_port.Text = port_names[0];
             else
                 cb_port.Text = null;
             //初始化can波特率COMBOXBOX//
@@ -221,12 +221,12 @@ namespace CyvoVia
             String file_path = Path.Combine(path, "system.ini");
             IniFileClass.Ini_Open(file_path);
             //读取语言配置项//
-            string stttr = IniFileClass.Ini_Read("INFO", "lang", file_path);
-            if (stttr == "1")
+            string lang_str = IniFileClass.Ini_Read("INFO", "lang", file_path);
+            if (lang_str == "1")
             {
                 global.Language = SharedObjects.language_enum_t.ZH_CN;
             }
-            else if (stttr == "2")
+            else if (lang_str == "2")
             {
                 global.Language = SharedObjects.language_enum_t.EN_US;
             }
@@ -321,36 +321,36 @@ namespace CyvoVia
         {
             //COMBOXBOX端口列表菜单栏弹出前清空菜单栏内容，重新扫描可用的串口号加入端口列表//
             cb_port.Items.Clear();
-            string[] D1 = SerialPort.GetPortNames();//获取可用串口
-            foreach (string strDisplayName in D1)
+            string[] port_names = SerialPort.GetPortNames();//获取可用串口
+            foreach (string strDisplayName in port_names)
             {
                 cb_port.Items.Add(strDisplayName);//将可用串口加入COMBOXBOX中
             }
             // This and the other port scans show the first port, or clear the text when no port is
             // found.
-            if ((D1.Length != 0) && (!String.IsNullOrEmpty(D1[0])))
-                cb_port.Text = D1[0];//串口列表显示第一项
+            if ((port_names.Length != 0) && (!String.IsNullOrEmpty(port_names[0])))
+                cb_port.Text = port_names[0];//串口列表显示第一项
             else
                 cb_port.Text = null;//清空串口列表
         }
         //自动扫描响应//
-        private void autoscan_Click(object sender, EventArgs e)
+        private void cb_port_DropDown(object sender, EventArgs e)
         {
             //COMBOXBOX端口列表菜单栏弹出前清空菜单栏内容，重新扫描可用的串口号加入端口列表//
             Boolean isporthere = false;
             cb_port.Items.Clear();
-            string[] D1 = SerialPort.GetPortNames();//获取可用串口
-            foreach (string strDisplayName in D1)
+            string[] port_names = SerialPort.GetPortNames();//获取可用串口
+            foreach (string strDisplayName in port_names)
             {
                 cb_port.Items.Add(strDisplayName);//将可用串口加入COMBOXBOX中
             }
-            if ((D1.Length != 0) && (!String.IsNullOrEmpty(D1[0])))
+            if ((port_names.Length != 0) && (!String.IsNullOrEmpty(port_names[0])))
             {
-                for (UInt16 i = 0; i < D1.Length; i++)
+                for (UInt16 i = 0; i < port_names.Length; i++)
                 {
                     // Reselects the port chosen when the list last closed, if it is still present,
                     // so that refreshing the list does not change the user's choice.
-                    if (D1[i] == assign_port_temp)
+                    if (port_names[i] == assign_port_temp)
                     {
                         cb_port.Text = cb_port.Items[i].ToString();//串口列表显示已连接串口项
                         isporthere = true;
@@ -365,13 +365,13 @@ namespace CyvoVia
                 cb_port.Text = null;
         }
         //记录上次连接的端口响应//
-        private void autoscanclose_Click(object sender, EventArgs e)
+        private void cb_port_DropDownClosed(object sender, EventArgs e)
         {
-            // Remembers the current pick, which autoscan_Click restores on the next refresh.
+            // Remembers the current pick, which cb_port_DropDown restores on the next refresh.
             assign_port_temp = cb_port.Text;
         }
         //选择UART通讯响应//
-        private void radioButton1_CheckedChanged(object sender, EventArgs e)
+        private void rdb_uart_CheckedChanged(object sender, EventArgs e)
         {
             //关闭can设置//
             tb_stdid.Enabled = false;
@@ -380,7 +380,7 @@ namespace CyvoVia
             bt_autoscan.Enabled = true;
         }
         //选择CAN通讯响应//
-        private void radioButton2_CheckedChanged(object sender, EventArgs e)
+        private void rdb_can_CheckedChanged(object sender, EventArgs e)
         {
             //打开can设置//
             tb_stdid.Enabled = true;
@@ -408,8 +408,8 @@ namespace CyvoVia
             unpackObj.setCRCObject(new CRCClass());
             global.uartdevObj.setUnpackObj(unpackObj);
             //搜索可用端口//
-            string[] T1 = SerialPort.GetPortNames();
-            foreach (string t in T1)
+            string[] port_names = SerialPort.GetPortNames();
+            foreach (string t in port_names)
             {
                 // The same conf_obj is reused and only portName changes per attempt, so the serial
                 // settings stay 115200 8N1 for every port.

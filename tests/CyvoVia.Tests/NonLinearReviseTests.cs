@@ -96,7 +96,7 @@ namespace CyvoVia.Tests
                 Set(f, "Switch_Com", (byte)1);
 
                 Call(f, "bt_sensorconnect1_Click", null, EventArgs.Empty);
-                Call(f, "updateStatusWordInDelegate3", (byte)2);
+                Call(f, "updateScanDoneInDelegate", (byte)2);
                 Assert.True(Get<Button>(f, "bt_startrevise").Enabled);
                 Assert.True(Get<Button>(f, "bt_starttest").Enabled);
 
@@ -107,7 +107,7 @@ namespace CyvoVia.Tests
 
                 // A reset locks the buttons; hub 2's next sweep does not unlock them.
                 Call(f, "bt_motoreset_Click", null, EventArgs.Empty);
-                Call(f, "updateStatusWordInDelegate3", (byte)2);
+                Call(f, "updateScanDoneInDelegate", (byte)2);
                 Assert.False(Get<Button>(f, "bt_startrevise").Enabled);
                 Set(f, "isclosethreset", true);
             }
@@ -154,7 +154,7 @@ namespace CyvoVia.Tests
                 };
                 Set(f, "moto_step", 5u);   // a later run with more points
                 Set(f, "isrecording", true);
-                Call(f, "RecordThreadMethod5");
+                Call(f, "RecordThreadMethod");
                 Assert.Equal(3, System.IO.File.ReadAllLines(System.IO.Path.Combine("Record", "S1.csv")).Length);
             }
         }
@@ -169,9 +169,9 @@ namespace CyvoVia.Tests
                 t.connect();
                 Get<Moto_device>(f, "motodevObj").setTransportObj(t);
                 Set(f, "isclosethrevise", true);
-                Call(f, "ThreadMethod3");
+                Call(f, "ReviseThreadMethod");
                 Set(f, "isclosethtest", true);
-                Call(f, "ThreadMethod4");
+                Call(f, "TestThreadMethod");
                 Assert.Equal(new byte[] { 7, 7 }, t.Written.Select(w => w[5]));
             }
         }
