@@ -204,7 +204,7 @@ namespace CyvoVia
         /// </summary>
         public void newEventHandler(ISubjectEventArgs e)
         {
-            if (e.rid == 1)
+            if (e.rid == RID_DISTANCE_DATA)
                 BeginInvoke(new Action<SampleDataTypeDef>(ShowSample), (SampleDataTypeDef)e.data);
             else if (e.e_type == ISubjectEvent.ISubject_Event_DevDisconnect)
                 BeginInvoke(new Action(DeviceLost));

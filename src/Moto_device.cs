@@ -179,7 +179,7 @@ namespace CyvoVia
                         return new byte[0];
                     // Full frame is the payload plus 7 bytes of framing, e.g. length 5 gives 12
                     // bytes.
-                    int packetSize = rx[2] + 7;
+                    int packetSize = rx[2] + DATAOUT_APPEND_INFO;
                     return packetParser(rx, packetSize);
                 }
             }
@@ -225,7 +225,7 @@ namespace CyvoVia
 
                     if (byte_read_num == 0)
                         return new byte[0];
-                    int packetSize = rx[2] + 7;
+                    int packetSize = rx[2] + DATAOUT_APPEND_INFO;
                     return packetParser(rx, packetSize);
                 }
             }

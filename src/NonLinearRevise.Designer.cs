@@ -963,7 +963,7 @@ namespace CyvoVia
                 System.Threading.Thread.Sleep(100);
                 sensorconnect1number = 0;
                 tb_connect1sensornumb.Text = sensorconnect1number.ToString();
-                for (byte count = 0; count < 8; count++)
+                for (byte count = 0; count < SENSOR_SCAN_NUM; count++)
                 {
                     if (sensorlist1data[count].portid != 0)
                     {
@@ -975,7 +975,7 @@ namespace CyvoVia
                     }
                     gb1_array[count].BackColor = System.Drawing.Color.White;
                 }
-                Array.Clear(sensorlist1data, 0, 8);
+                Array.Clear(sensorlist1data, 0, SENSOR_SCAN_NUM);
                 uartdevObj1.disconnect_revise();
                 port1isconnect = false;
                 assign_sensor_port1_str = null;
@@ -991,7 +991,7 @@ namespace CyvoVia
                 System.Threading.Thread.Sleep(100);
                 sensorconnect2number = 0;
                 tb_connect2sensornumb.Text = sensorconnect2number.ToString();
-                for (byte count = 0; count < 8; count++)
+                for (byte count = 0; count < SENSOR_SCAN_NUM; count++)
                 {
                     if (sensorlist2data[count].portid != 0)
                     {
@@ -1003,7 +1003,7 @@ namespace CyvoVia
                     }
                     gb2_array[count].BackColor = System.Drawing.Color.White;
                 }
-                Array.Clear(sensorlist2data, 0, 8);
+                Array.Clear(sensorlist2data, 0, SENSOR_SCAN_NUM);
                 uartdevObj2.disconnect_revise();
                 port2isconnect = false;
                 assign_sensor_port2_str = null;
@@ -1037,7 +1037,7 @@ namespace CyvoVia
                     }
                     moto_step = (uint)Math.Ceiling((double)((float)moto_distance / moto_per_step_dis)) + 1;
                     moto_perstep_pwm = (uint)(moto_per_step_dis / 3d * 10000d);
-                    if ((moto_start_pos + (moto_step - 1) * moto_per_step_dis) > 500)
+                    if ((moto_start_pos + (moto_step - 1) * moto_per_step_dis) > GUIDE_TAIL_MAX_LENGTH)
                     {
                         MessageBox.Show("导轨初始位置 + 导轨运行长度 > 导轨长度？", "点击“确定”继续", MessageBoxButtons.OK);
                         return;
@@ -1069,7 +1069,7 @@ namespace CyvoVia
                 isopenth2 = false;
                 System.Threading.Thread.Sleep(500);
 
-                for (byte count = 1; count <= 8; count++)
+                for (byte count = 1; count <= SENSOR_SCAN_NUM; count++)
                 {
                     if (sensorlist1data[count-1].portid > 0)
                     {
@@ -1169,7 +1169,7 @@ namespace CyvoVia
                     ushort[] tempdis_uart = new ushort[SENSOR_SHOT_SIMPLE_COUNT];
                     if (isclosethtest) return;
                     updateRunStatusInDelegate(STATUS_ENUM.STATUS_SET_TOTALSTEP_VALUE, (int)step_count, 0);
-                    for (byte count = 1; count <= 8; count++)
+                    for (byte count = 1; count <= SENSOR_SCAN_NUM; count++)
                     {
                         if (isclosethtest) return;
                         if (port1isconnect && sensorlist1data[count-1].portid > 0)

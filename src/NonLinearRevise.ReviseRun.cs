@@ -50,7 +50,7 @@ namespace CyvoVia
                     moto_perstep_pwm = (uint)(moto_per_step_dis / 3.0 * 10000);
                     // The rail is 500 cm long, so the run must end on the rail. The rail travels
                     // the whole number of steps, which may be longer than run_distance.
-                    if (moto_start_pos + (moto_step - 1) * moto_per_step_dis > 500)
+                    if (moto_start_pos + (moto_step - 1) * moto_per_step_dis > GUIDE_TAIL_MAX_LENGTH)
                     {
                         MessageBox.Show("导轨初始位置 + 导轨运行长度 > 导轨长度？", "点击“确定”继续", MessageBoxButtons.OK);
                         return;
@@ -113,7 +113,7 @@ namespace CyvoVia
 
                 // Each of the 8 sub-ports per serial line gets fresh buffers sized to this run.
                 // revise_table always spans the full device table, whatever the step count.
-                for (int i = 1; i <= 8; i++)
+                for (int i = 1; i <= SENSOR_SCAN_NUM; i++)
                 {
                     if (sensorlist1data[i-1].portid > 0 )
                     {
@@ -190,7 +190,7 @@ namespace CyvoVia
                 int cnt = 0;
                 while (!isclosethrevise)
                 {
-                    updateRunStatusInDelegate(9, 0, 0);
+                    updateRunStatusInDelegate(STATUS_ENUM.STATUS_FIND_HOME, 0, 0);
                     if (!motodevObj.getSwitchState(moto_addr,1,out switch_state)){
                         // Twenty failed switch reads in a row, about 1 s at 50 ms each, end the
                         // run as a failure. Any successful read resets the count.
@@ -220,14 +220,14 @@ namespace CyvoVia
                 // pass, so the wait can be aborted.
                 while (motodevObj.getMotoState(moto_addr) != 0)//switch2 of motor dir
                 {
-                    updateRunStatusInDelegate(10, 0, 0);
+                    updateRunStatusInDelegate(STATUS_ENUM.STATUS_MOVETO_STARTPOS, 0, 0);
                     if (isclosethrevise)
                         return;
                 }
 
                 // The old correction table is cleared first, so the readings taken below are the
                 // sensor's uncorrected output.
-                for (byte i = 1; i <= 8; i++)
+                for (byte i = 1; i <= SENSOR_SCAN_NUM; i++)
                 {
                     if (isclosethrevise)
                         return;
@@ -244,7 +244,7 @@ namespace CyvoVia
                         sensorlist2data[i - 1].resiveresult &= uartdevObj2.ClearNonLinearTable();
                     }
                 }
-                updateRunStatusInDelegate(8, 0, 0);
+                updateRunStatusInDelegate(STATUS_ENUM.STATUS_STOP_ALL, 0, 0);
                 Stopwatch timer = new Stopwatch();
                 long sum_cost_time = 0;
                 //revise
@@ -257,8 +257,8 @@ namespace CyvoVia
                     UInt16[] tmp_result = new UInt16[SENSOR_SHOT_SIMPLE_COUNT];
                     if (isclosethrevise)
                         return;
-                    updateRunStatusInDelegate(2, (byte)(j), 0);
-                    for (byte i = 1; i <= 8; i++)
+                    updateRunStatusInDelegate(STATUS_ENUM.STATUS_SET_TOTALSTEP_VALUE, (byte)(j), 0);
+                    for (byte i = 1; i <= SENSOR_SCAN_NUM; i++)
                     {
                         if (isclosethrevise)
                             return;
@@ -342,7 +342,7 @@ namespace CyvoVia
                                     sensorlist2data[i - 1].revise_table[sensorlist2data[i - 1].value_message[j - 1] / 10 / moto_per_step_dis] = sensorlist2data[i - 1].value_deviation[j - 1];
                             }
                         }
-                        updateRunStatusInDelegate(4, 0, 0);
+                        updateRunStatusInDelegate(STATUS_ENUM.STATUS_SET_GRID_REFRESH, 0, 0);
                     }
                     // There is no move after the last point, so the rail ends at the top of the
                     // run, where the verify pass begins.
@@ -351,22 +351,22 @@ namespace CyvoVia
                         motodevObj.motoRunAsync(moto_addr, MOTO_DIR.MOTO_DIR_UP, moto_perstep_pwm);
                         while (motodevObj.getMotoState(moto_addr) != 0)
                         {
-                            updateRunStatusInDelegate(7, 0, 0);
+                            updateRunStatusInDelegate(STATUS_ENUM.STATUS_MOVING, 0, 0);
                             if (isclosethrevise)
                                 return;
                         }
-                        updateRunStatusInDelegate(8, 0, 0);
+                        updateRunStatusInDelegate(STATUS_ENUM.STATUS_STOP_ALL, 0, 0);
                     }
                     timer.Stop();
                     sum_cost_time += timer.ElapsedMilliseconds;
                     // Reports the time for this step and the running total. The step number is
                     // sent as a byte, so it is shown mod 256.
-                    updateRunStatusInDelegate(5, (byte)j, timer.ElapsedMilliseconds);
-                    updateRunStatusInDelegate(6, (byte)j, sum_cost_time);
+                    updateRunStatusInDelegate(STATUS_ENUM.STATUS_SET_RUN_TIME_VALUE, (byte)j, timer.ElapsedMilliseconds);
+                    updateRunStatusInDelegate(STATUS_ENUM.STATUS_SET_TOTAL_TIME_VALUE, (byte)j, sum_cost_time);
                 }
 
                 updateRunStatusInDelegate(11, 0, 0);
-                for (byte i = 1; i <= 8; i++)
+                for (byte i = 1; i <= SENSOR_SCAN_NUM; i++)
                 {
                     if (isclosethrevise)
                         return;
@@ -421,7 +421,7 @@ namespace CyvoVia
                     if (isclosethrevise)
                         return;
                     updateRunStatusInDelegate(13, count, 0);
-                    for (byte i = 1; i <= 8; i++)
+                    for (byte i = 1; i <= SENSOR_SCAN_NUM; i++)
                     {
                         if (isclosethrevise)
                             return;
@@ -468,7 +468,7 @@ namespace CyvoVia
                             sensorlist2data[i - 1].value_test_message[j - 1] -= (UInt16)(ResiveTableOffset(sensorlist2data[i - 1].value_real[j - 1],mode));
                             sensorlist2data[i - 1].value_test_deviation[j - 1] = (Int16)(sensorlist2data[i - 1].value_real[j - 1] - sensorlist2data[i - 1].value_test_message[j - 1]);
                         }
-                        updateRunStatusInDelegate(4, 0, 0);
+                        updateRunStatusInDelegate(STATUS_ENUM.STATUS_SET_GRID_REFRESH, 0, 0);
                     }
                     if (j>1)
                     {
@@ -477,15 +477,15 @@ namespace CyvoVia
                         motodevObj.motoRunAsync(moto_addr, MOTO_DIR.MOTO_DIR_DOWN, (j == 2)?moto_perstep_pwm: moto_perstep_pwm*2);
                         while (motodevObj.getMotoState(moto_addr) != 0)
                         {
-                            updateRunStatusInDelegate(7, 0, 0);
+                            updateRunStatusInDelegate(STATUS_ENUM.STATUS_MOVING, 0, 0);
                             if (isclosethrevise)
                                 return;
                         }
-                        updateRunStatusInDelegate(8, 0, 0);
+                        updateRunStatusInDelegate(STATUS_ENUM.STATUS_STOP_ALL, 0, 0);
                     }
                     timer.Stop();
                     sum_cost_time += timer.ElapsedMilliseconds;
-                    updateRunStatusInDelegate(5, count , timer.ElapsedMilliseconds);
+                    updateRunStatusInDelegate(STATUS_ENUM.STATUS_SET_RUN_TIME_VALUE, count , timer.ElapsedMilliseconds);
                     updateRunStatusInDelegate(14, count, sum_cost_time);
                 }
 
@@ -509,7 +509,7 @@ namespace CyvoVia
                         // recording completes.
                         isrecording = true;
 
-                        for (int i = 1; i <= 8; i++)
+                        for (int i = 1; i <= SENSOR_SCAN_NUM; i++)
                         {
                             if (isclosethrevise)
                                 return;
@@ -532,8 +532,8 @@ namespace CyvoVia
                                 recorddata2[i - 1].value_test_deviation = new Int16[moto_step];
                             }
                         }
-                        Array.Copy(sensorlist1data, recorddata1, 8);
-                        Array.Copy(sensorlist2data, recorddata2, 8);
+                        Array.Copy(sensorlist1data, recorddata1, SENSOR_SCAN_NUM);
+                        Array.Copy(sensorlist2data, recorddata2, SENSOR_SCAN_NUM);
                         // Status 2 means recording started, 1 means the wait timed out, and 0
                         // means no recording was requested.
                         record_result = 2;
@@ -569,7 +569,7 @@ namespace CyvoVia
             if (isrecording)
             {
                 bool saveresult = false;
-                for (int i = 1; i <= 8; i++)
+                for (int i = 1; i <= SENSOR_SCAN_NUM; i++)
                 {
                     if (recorddata1[i - 1].portid > 0 && recorddata1[i - 1].resiveresult)
                     {
@@ -654,9 +654,9 @@ namespace CyvoVia
                 UInt32 pos = Convert.ToUInt32(tb_motostartpos.Text);
                 // Clamps the start position so that start + run stays within the 500 cm rail. On a
                 // parse error the last kept value is restored.
-                if (pos > (500 - Convert.ToUInt32(tb_motorundistance.Text)))
+                if (pos > (GUIDE_TAIL_MAX_LENGTH - Convert.ToUInt32(tb_motorundistance.Text)))
                 {
-                    tb_motostartpos.Text = (500 - Convert.ToUInt32(tb_motorundistance.Text)).ToString();
+                    tb_motostartpos.Text = (GUIDE_TAIL_MAX_LENGTH - Convert.ToUInt32(tb_motorundistance.Text)).ToString();
                     motostartpos_first_str = tb_motostartpos.Text;
                 }
 
@@ -683,9 +683,9 @@ namespace CyvoVia
                 UInt32 run = Convert.ToUInt32(tb_motorundistance.Text);
                 // Clamps the run distance so that start + run stays within the 500 cm rail. On a
                 // parse error the last kept value is restored.
-                if (run > (500 - Convert.ToUInt32(tb_motostartpos.Text)))
+                if (run > (GUIDE_TAIL_MAX_LENGTH - Convert.ToUInt32(tb_motostartpos.Text)))
                 {
-                    tb_motorundistance.Text = (500 - Convert.ToUInt32(tb_motostartpos.Text)).ToString();
+                    tb_motorundistance.Text = (GUIDE_TAIL_MAX_LENGTH - Convert.ToUInt32(tb_motostartpos.Text)).ToString();
                     motorundistance_first_str = tb_motorundistance.Text;
                 }
             }
@@ -787,7 +787,7 @@ namespace CyvoVia
 
         private void cb_deviceList_DropDownClosed(object sender, EventArgs e)
         {
-            updateRunStatusInDelegate(4, 0, 0);
+            updateRunStatusInDelegate(STATUS_ENUM.STATUS_SET_GRID_REFRESH, 0, 0);
         }
 
 

@@ -219,7 +219,7 @@ namespace CyvoVia
                 sensorconnect1number = 0;
                 tb_connect1sensornumb.Text = sensorconnect1number.ToString();
 
-                for (byte i = 0; i < 8; i++)
+                for (byte i = 0; i < SENSOR_SCAN_NUM; i++)
                 {
                     //断开已经断开了的端口一
                     if (sensorlist1data[i].portid != 0)
@@ -230,7 +230,7 @@ namespace CyvoVia
                         rtb_outputinfo.AppendText("端口" + assign_sensor_port1_str + "的UART" + sensorlist1data[i].portid.ToString() + "断开!" + '\n');
 
                         Remove_DeviceList(assign_sensor_port1_str + " UART" + (i + 1).ToString() + "-1");
-                        updateRunStatusInDelegate(4, 0, 0);
+                        updateRunStatusInDelegate(STATUS_ENUM.STATUS_SET_GRID_REFRESH, 0, 0);
 
                         dev1no_array[i].Text = null;
                         ver1no_array[i].Text = null;
@@ -240,7 +240,7 @@ namespace CyvoVia
                 }
                 // Zeroes every slot so that a later connect treats all eight channels as new and
                 // reads their info again.
-                Array.Clear(sensorlist1data, 0, 8);
+                Array.Clear(sensorlist1data, 0, SENSOR_SCAN_NUM);
 
                 // The port is closed only after the thread has been told to stop, so the scan is
                 // not left mid-request on a closed port.
@@ -321,12 +321,12 @@ namespace CyvoVia
                     if (outinfo == "断开")
                     {
                         Remove_DeviceList(assign_sensor_port1_str_temp + " UART" + (pos + 1).ToString() + "-1");
-                        updateRunStatusInDelegate(4, 0, 0);
+                        updateRunStatusInDelegate(STATUS_ENUM.STATUS_SET_GRID_REFRESH, 0, 0);
                     }
                     else
                     {
                         Add_DeviceList(assign_sensor_port1_str_temp + " UART" + (pos + 1).ToString() + "-1");
-                        updateRunStatusInDelegate(4, 0, 0);
+                        updateRunStatusInDelegate(STATUS_ENUM.STATUS_SET_GRID_REFRESH, 0, 0);
                     }
                 }
             }
@@ -350,7 +350,7 @@ namespace CyvoVia
             {
                 Tof16xcan_device_class.SensorInfoTypeDef tof16xsensor_info;
 
-                for (byte i = 1; i <= 8; i++)
+                for (byte i = 1; i <= SENSOR_SCAN_NUM; i++)
                 {
                     // The flag is rechecked around each blocking device call so a disconnect or a
                     // run start can stop the sweep between calls.
@@ -570,7 +570,7 @@ namespace CyvoVia
                 sensorconnect2number = 0;
                 tb_connect2sensornumb.Text = sensorconnect2number.ToString();
 
-                for (byte i = 0; i < 8; i++)
+                for (byte i = 0; i < SENSOR_SCAN_NUM; i++)
                 {
                     //断开已经断开了的端口二
                     if (sensorlist2data[i].portid != 0)
@@ -578,7 +578,7 @@ namespace CyvoVia
                         rtb_outputinfo.AppendText("端口" + assign_sensor_port2_str + "的UART" + sensorlist2data[i].portid.ToString() + "断开!" + '\n');
                        
                         Remove_DeviceList(assign_sensor_port2_str + " UART" + (i + 1).ToString() + "-2");
-                        updateRunStatusInDelegate(4, 0, 0);
+                        updateRunStatusInDelegate(STATUS_ENUM.STATUS_SET_GRID_REFRESH, 0, 0);
 
                         dev2no_array[i].Text = null;
                         ver2no_array[i].Text = null;
@@ -586,7 +586,7 @@ namespace CyvoVia
                     gb2_array[i].BackColor = System.Drawing.Color.White;
 
                 }
-                Array.Clear(sensorlist2data, 0, 8);
+                Array.Clear(sensorlist2data, 0, SENSOR_SCAN_NUM);
 
                 uartdevObj2.disconnect_revise();
                 port2isconnect = false;
@@ -658,12 +658,12 @@ namespace CyvoVia
                     if (outinfo == "断开")
                     {
                         Remove_DeviceList(assign_sensor_port2_str_temp + " UART" + (pos + 1).ToString() + "-2");
-                        updateRunStatusInDelegate(4, 0, 0);
+                        updateRunStatusInDelegate(STATUS_ENUM.STATUS_SET_GRID_REFRESH, 0, 0);
                     }
                     else
                     {
                         Add_DeviceList(assign_sensor_port2_str_temp + " UART" + (pos + 1).ToString() + "-2");                      
-                        updateRunStatusInDelegate(4, 0, 0);
+                        updateRunStatusInDelegate(STATUS_ENUM.STATUS_SET_GRID_REFRESH, 0, 0);
                     }
                 }
             }
@@ -687,7 +687,7 @@ namespace CyvoVia
             {
                 Tof16xcan_device_class.SensorInfoTypeDef tof16xsensor_info;
 
-                for (byte i = 1; i <= 8; i++)
+                for (byte i = 1; i <= SENSOR_SCAN_NUM; i++)
                 {
 
                     if (!isopenth2)
@@ -825,7 +825,7 @@ namespace CyvoVia
 
                             }
                             break;
-                        case 2://正常运行
+                        case STATUS_ENUM.STATUS_SET_TOTALSTEP_VALUE://正常运行
                             tb_currentstepcount.Text = value.ToString();
                             // Remaining steps = moto_step - current, e.g. moto_step 40, step 15
                             // leaves 25.
@@ -870,7 +870,7 @@ namespace CyvoVia
                                 // Occupied slots are coloured by their calibration result: green
                                 // when resiveresult is set, red otherwise. Empty slots keep their
                                 // colour.
-                                for (int i = 0; i < 8; i++)
+                                for (int i = 0; i < SENSOR_SCAN_NUM; i++)
                                 {
                                     if (sensorlist1data[i].portid != 0)
                                     {
@@ -896,7 +896,7 @@ namespace CyvoVia
                                     th_connectscan2.IsBackground = true;
                                     th_connectscan2.Start();
                                 }
-                                for (int i = 0; i < 8; i++)
+                                for (int i = 0; i < SENSOR_SCAN_NUM; i++)
                                 {
                                     if (sensorlist2data[i].portid != 0)
                                     {
@@ -913,7 +913,7 @@ namespace CyvoVia
 
                             }
                             break;
-                        case 4://选中器件更新器件校正表
+                        case STATUS_ENUM.STATUS_SET_GRID_REFRESH://选中器件更新器件校正表
                             // The selected entry is decoded into hub and slot; the detail fields
                             // and the deviation table show that sensor's data.
                             if (cb_deviceList.Text != "")//默认有一个设备连接（包括可输入的）
@@ -971,30 +971,30 @@ namespace CyvoVia
                             }
                             break;
 
-                        case 5://第几步所用时间（单点执行）
+                        case STATUS_ENUM.STATUS_SET_RUN_TIME_VALUE://第几步所用时间（单点执行）
                             // Milliseconds are shown as seconds with three decimals, e.g. 1234 ms
                             // gives "1.234s".
                             lb_pertime.Text = "第" + value.ToString() + "步所用时长："+(time/1000f).ToString("f3")+"s";
                             break;
-                        case 6://总步数所用时间（三种功能均用，表示总共的步数）
+                        case STATUS_ENUM.STATUS_SET_TOTAL_TIME_VALUE://总步数所用时间（三种功能均用，表示总共的步数）
                             lb_alltime.Text = value.ToString() + "步总时长："+(time/1000f).ToString("f3")+"s";
                             break;
 
-                        case 7://三种运行规则的不同提示转化                            
+                        case STATUS_ENUM.STATUS_MOVING://三种运行规则的不同提示转化                            
                             lb_motostate.Text = "电机运行中...";
                             break;
 
-                        case 8:
+                        case STATUS_ENUM.STATUS_STOP_ALL:
                             
                             lb_motostate.Text = "运行结束，正在测量...";
                             break;
 
-                        case 9:
+                        case STATUS_ENUM.STATUS_FIND_HOME:
                            
                             lb_motostate.Text = "电机复位中...";
                             break;
 
-                        case 10:
+                        case STATUS_ENUM.STATUS_MOVETO_STARTPOS:
                             lb_motostate.Text = "复位结束，运行到初始位置...";
                             break;
                         case 11:
@@ -1017,7 +1017,7 @@ namespace CyvoVia
                             lb_motostate.Text = "上次文件记录还在进行，等待"+value.ToString()+"s。";
                             break;
                         //非线性测试界面相关指令
-                        case 113://异常
+                        case STATUS_ENUM.STATUS_FIND_HOME_NO://异常
                             // Test counterpart of code 1: ends the test run, re-enables
                             // calibration and restarts the scan threads.
                             istesting = false;
@@ -1055,7 +1055,7 @@ namespace CyvoVia
 
                             }
                             break;
-                        case 114://测试完成
+                        case STATUS_ENUM.STATUS_TEST_END://测试完成
                             istesting = false;
                             isclosethtest = true;
                             bt_motoscramstop.Enabled = false;
@@ -1095,7 +1095,7 @@ namespace CyvoVia
                             // shown as "no record needed".
                             lb_motostate.Text = value==1?"记录文件完成！":"无需记录文件";
                             break;
-                        case 116://复位电机
+                        case (byte)StatusWordDelegateName.MOTO_RESET_STATUS://复位电机
                             bt_motoscramstop.Enabled = false;
                             bt_startrevise.Enabled = true;
                             bt_starttest.Enabled = true;

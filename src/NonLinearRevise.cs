@@ -160,7 +160,7 @@ namespace CyvoVia
         /// Each entry in the revise tables covers 100 units of real value. 55 entries reach past
         /// the 5200 cap in ResiveTableOffset, so index_int + 1 stays in range.
         /// </summary>
-        private const ushort GUIDE_TAIL_MAX_LENGTH = 500;
+        private const ushort GUIDE_TAIL_MAX_LENGTH = 500;          //导轨长度（cm）
         private const int REVISE_TABLE_SIZE = 128;
         /// <summary>
         /// This is the table for which_checked == 1. The compensation tables below are for

@@ -101,7 +101,7 @@ namespace CyvoVia
         /// acknowledges, so slots past the current search count can hold entries from an earlier
         /// search.
         /// </summary>
-        public CANBUSDeviceInfoTypeDef[] Select_sensor_device_list_info = new CANBUSDeviceInfoTypeDef[15];
+        public CANBUSDeviceInfoTypeDef[] Select_sensor_device_list_info = new CANBUSDeviceInfoTypeDef[CAN_SENSOR_MAX_NUM];
 
         public Tof16xcan_device_class(string dev_type) : base(dev_type)
         {

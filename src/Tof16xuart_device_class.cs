@@ -53,7 +53,7 @@ namespace CyvoVia
                         recvd_data_withHeader[0] = PACKET_START;
                         recvd_data_withHeader[1] = (byte)(data_len);
                         Array.Copy(recvd_data, 0, recvd_data_withHeader, 2, data_len);
-                        notifyObservers(ISubjectEvent.ISubject_Event_RecvdData_Raw, recvd_data_withHeader, data_len + 2, 5);
+                        notifyObservers(ISubjectEvent.ISubject_Event_RecvdData_Raw, recvd_data_withHeader, data_len + 2, RID_DEVICERECVDATA);
 
                         SampleDataTypeDef sample_data_tmp = new SampleDataTypeDef();
                         sample_data_tmp.irq_flag = recvd_data[0];
@@ -75,9 +75,9 @@ namespace CyvoVia
                         sample_data_tmp.senser_id = 0;
                         sample_data_tmp.frame_type = CANFrameTypeDef.STANDARD_FRAME;
                         sample_data_tmp.frame_id = 0;
-                        // The last argument (1, 2, 3, 4 or 5) is a record id that observers can use to
-                        // tell events apart. Raw receive uses 5 and parsed samples use 1.
-                        notifyObservers(subEvent, sample_data_tmp, 0, 1);
+                        // The last argument is a record id (RID_*) that observers can use to tell
+                        // events apart.
+                        notifyObservers(subEvent, sample_data_tmp, 0, RID_DISTANCE_DATA);
                     }
                 }
             }
@@ -106,7 +106,7 @@ namespace CyvoVia
                 // Stale bytes still in the port would be taken as the reply header, so the input
                 // is flushed before sending.
                 transportObj.clearInFIFO();
-                notifyObservers(ISubjectEvent.ISubject_Event_SentData_Raw, args, arg_len, 4);
+                notifyObservers(ISubjectEvent.ISubject_Event_SentData_Raw, args, arg_len, RID_DEVICESENDDATA);
                 transportObj.write(args, 0, arg_len);
                 int ret = transportObj.read(header, 0, 1, timeout_ms);
                 if (ret != 1)
@@ -136,7 +136,7 @@ namespace CyvoVia
                     recvd_data_withHeader[0] = PACKET_START;
                     recvd_data_withHeader[1] = (byte)data_len;
                     Array.Copy(recvd_payload, 0, recvd_data_withHeader, 2, data_len);
-                    notifyObservers(ISubjectEvent.ISubject_Event_RecvdData_Raw, recvd_data_withHeader, data_len + 2, 5);
+                    notifyObservers(ISubjectEvent.ISubject_Event_RecvdData_Raw, recvd_data_withHeader, data_len + 2, RID_DEVICERECVDATA);
                     return recvd_payload;
                 }
                 else
@@ -224,7 +224,7 @@ namespace CyvoVia
             if (transportObj == null)
                 return;
             transportObj.clearInFIFO();
-            notifyObservers(ISubjectEvent.ISubject_Event_SentData_Raw, args, args.Length, 4);
+            notifyObservers(ISubjectEvent.ISubject_Event_SentData_Raw, args, args.Length, RID_DEVICESENDDATA);
             transportObj.write(args, 0, 10);
             // Clears the FIFO after the write so leftover partial frames cannot combine with the
             // new stream. A frame that arrives before this check can also be discarded.
@@ -609,7 +609,7 @@ namespace CyvoVia
                 // transportObj.
                 transportObj.TransportEvent += TransportObj_uart_TransportEvent;
                 if (enableNotify)
-                    notifyObservers(ISubjectEvent.ISubject_Event_DevConnect, new byte[0], 0, 2);
+                    notifyObservers(ISubjectEvent.ISubject_Event_DevConnect, new byte[0], 0, RID_DEVICECONNECT);
                 bConnect = true;
                 return true;
             }
@@ -632,7 +632,7 @@ namespace CyvoVia
             // connect returns false on null.
             transportObj = null;
             if (enableNotify)
-                notifyObservers(ISubjectEvent.ISubject_Event_DevDisconnect, new byte[0], 0, 3);
+                notifyObservers(ISubjectEvent.ISubject_Event_DevDisconnect, new byte[0], 0, RID_DEVICEDISCONNECT);
         }
 
         /// <summary>
