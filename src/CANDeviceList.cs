@@ -178,7 +178,6 @@ namespace CyvoVia
         //锁定列表头宽度
         private void lv_devicelist_ColumnWidthChanging(object sender, ColumnWidthChangingEventArgs e)
         {
-            ColumnHeader header = lv_devicelist.Columns[e.ColumnIndex];
             // Every drag is cancelled and the old width kept, so the widths set in refresh_fun
             // stay fixed.
             e.NewWidth = lv_devicelist.Columns[e.ColumnIndex].Width;

@@ -562,8 +562,7 @@ namespace CyvoVia
             {
                 if (this.InvokeRequired)
                 {
-                    updateStatusStripDelegate usd = new updateStatusStripDelegate(updateStatusWordInDelegate);
-                    this.Invoke(usd, new object[] { arg1, arg2, value });
+                    this.Invoke(new updateStatusStripDelegate(updateStatusWordInDelegate), new object[] { arg1, arg2, value });
                 }
                 else
                 {

@@ -308,7 +308,7 @@ namespace CyvoVia
                 {
                     if (DateTime.Now >= deadline)
                         return false;
-                    System.Threading.Thread.Sleep(5); ;
+                    System.Threading.Thread.Sleep(5);
                 }
             }
 

@@ -1035,7 +1035,7 @@ namespace CyvoVia
                         MessageBox.Show("步长 = 0？", "点击“确定”继续", MessageBoxButtons.OK);
                         return;
                     }
-                    moto_step = (uint)Math.Ceiling((double)((float)moto_distance / moto_per_step_dis)) + 1;
+                    moto_step = (uint)Math.Ceiling((float)moto_distance / moto_per_step_dis) + 1;
                     moto_perstep_pwm = (uint)(moto_per_step_dis / 3d * 10000d);
                     if ((moto_start_pos + (moto_step - 1) * moto_per_step_dis) > GUIDE_TAIL_MAX_LENGTH)
                     {

@@ -698,7 +698,6 @@ namespace CyvoVia
 
         private void lv_devdeviatetable_ColumnWidthChanging(object sender, ColumnWidthChangingEventArgs e)
         {
-            ColumnHeader ch = this.lv_devdeviatetable.Columns[e.ColumnIndex];
             // Keeps the current width and cancels the change, so the table's columns cannot be
             // resized.
             e.NewWidth = this.lv_devdeviatetable.Columns[e.ColumnIndex].Width;
@@ -711,7 +710,7 @@ namespace CyvoVia
         private void listview_add_item(params String[] value_str)
         {
             ListViewItem lvi = lv_devdeviatetable.Items.Add((lv_devdeviatetable.Items.Count + 1) + "");
-            lvi.Font = new Font("宋体", 10, FontStyle.Regular); ;
+            lvi.Font = new Font("宋体", 10, FontStyle.Regular);
             lvi.SubItems.Add(value_str[0]);
             lvi.SubItems.Add(value_str[1]);
             lvi.SubItems.Add(value_str[2]);

@@ -94,8 +94,7 @@ namespace CyvoVia
         {
             // This is the only path that reports a read failure to the user. The call from Load
             // ignores the result.
-            bool flag = Get_Other_Param();
-            if (!flag)
+            if (!Get_Other_Param())
                 MessageBox.Show(global.getLocalizationString("KEY_OTHERSET_NOTE1"),global.getLocalizationString("KEY_ALL_NOTE"),MessageBoxButtons.OK);
         }
 
@@ -105,7 +104,7 @@ namespace CyvoVia
             // misc is a struct, so the out parameter must be assigned by GetMiscParams on every
             // path. The fields are read only when the call returned true.
             Tof16xcan_device_class.SensorMiscParamsTypeDef misc;
-            misc = new Tof16xcan_device_class.SensorMiscParamsTypeDef(); ;
+            misc = new Tof16xcan_device_class.SensorMiscParamsTypeDef();
             //define for uart
             if (global.isuartObj)
             {

@@ -261,7 +261,7 @@ namespace CyvoVia
                         // Standard ID example: header[2]=0x20 and header[3]=0x01 give
                         // (0x20>>5)|(0x01<<3) = 1|8 = 9. The extended form assembles the ID from
                         // bits starting at bit 3 of header[0].
-                        UInt32 frame_id = (byte)(buff[0] & 0x04) == 0 ? (UInt32)((((buff[2] >> 5) | ((uint)buff[3]) << 3) & 0x7FF)) :
+                        UInt32 frame_id = (buff[0] & 0x04) == 0 ? (UInt32)((((buff[2] >> 5) | ((uint)buff[3]) << 3) & 0x7FF)) :
                         (UInt32)((buff[0] >> 3) | ((uint)buff[1] << 5) | ((uint)buff[2] << 13) | ((uint)buff[3] << 21));
                         if (((buff[0] & 0x04) != CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
                             || (frame_id != Select_sensor_device_info.frame_id)
@@ -502,7 +502,6 @@ namespace CyvoVia
         public void Start_All_Sample()
         {
             byte[] buff = new byte[8];
-            byte[] out_buff = new byte[12];
 
             buff[0] = 0xF0;
             buff[1] = 0x24;
@@ -596,7 +595,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
+                UInt32 frame_id = (out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                  (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
                     && (frame_id == Select_sensor_device_info.frame_id)
@@ -620,7 +619,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
+                UInt32 frame_id = (out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                  (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                     && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -649,7 +648,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
+                UInt32 frame_id = (out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                  (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                     && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -682,7 +681,7 @@ namespace CyvoVia
             // come after those of the others.
             for (int i = 0; i < CAN_SENSOR_MAX_NUM && CanReadData(out_buff, 0, 12, 500) == 12; i++)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
+                UInt32 frame_id = (out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                  (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -704,7 +703,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
+                UInt32 frame_id = (out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                  (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                     && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -735,7 +734,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
+                UInt32 frame_id = (out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                  (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (
                     ((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
@@ -799,7 +798,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
+                UInt32 frame_id = (out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                  (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -827,7 +826,7 @@ namespace CyvoVia
             // This command waits 1000 ms instead of the usual 500 ms.
             if (CanReadData(out_buff, 0, 12, 1000) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
+                UInt32 frame_id = (out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                  (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -856,7 +855,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
+                UInt32 frame_id = (out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                  (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -881,7 +880,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
+                UInt32 frame_id = (out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                  (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -912,7 +911,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 36, 500) == 36)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
+                UInt32 frame_id = (out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                   (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -996,7 +995,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 60, 1000) == 60)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
+                UInt32 frame_id = (out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                   (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -1060,7 +1059,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 24, 500) == 24)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
+                UInt32 frame_id = (out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                    (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                     && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -1112,7 +1111,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
+                UInt32 frame_id = (out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                   (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -1142,7 +1141,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
+                UInt32 frame_id = (out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                   (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -1173,7 +1172,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
+                UInt32 frame_id = (out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                   (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -1203,7 +1202,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
+                UInt32 frame_id = (out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                   (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -1235,7 +1234,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
+                UInt32 frame_id = (out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                   (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -1266,7 +1265,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
+                UInt32 frame_id = (out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                   (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -1293,7 +1292,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
+                UInt32 frame_id = (out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                   (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -1325,7 +1324,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
+                UInt32 frame_id = (out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                   (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -1356,7 +1355,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
+                UInt32 frame_id = (out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                   (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -1383,7 +1382,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
+                UInt32 frame_id = (out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                   (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -1413,7 +1412,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 96, 500) == 96)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
+                UInt32 frame_id = (out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                   (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -1460,7 +1459,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
+                UInt32 frame_id = (out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                   (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -1486,7 +1485,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
+                UInt32 frame_id = (out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                   (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -1511,7 +1510,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
+                UInt32 frame_id = (out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                   (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))
@@ -1537,7 +1536,7 @@ namespace CyvoVia
             CanWriteData(buff, 0, 8);
             if (CanReadData(out_buff, 0, 12, 500) == 12)
             {
-                UInt32 frame_id = (byte)(out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
+                UInt32 frame_id = (out_buff[0] & 0x04) == 0 ? (UInt32)(((out_buff[2] >> 5) | ((uint)out_buff[3]) << 3) & 0x7FF) :
                                   (UInt32)((out_buff[0] >> 3) | ((uint)out_buff[1] << 5) | ((uint)out_buff[2] << 13) | ((uint)out_buff[3] << 21));
                 if (((out_buff[4] >> 4) == Select_sensor_device_info.sensor_id)
                    && ((out_buff[0] & 0x04) == CANFrameTypeDefToByte(Select_sensor_device_info.frame_type))

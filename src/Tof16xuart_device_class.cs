@@ -17,10 +17,9 @@ namespace CyvoVia
             byte[] recvd_data_withHeader = new byte[15];
             if (enableNotify == false)
                 return;
-            ISubjectEvent subEvent = ISubjectEvent.ISubject_Event_DataRecvd;
             if (e.e_type == TransportEventType.Transport_Event_DataRecvd)
             {
-                R_UART_FIFO.WriteBuffer((byte[])e.arg, 0, e.count);
+                R_UART_FIFO.WriteBuffer(e.arg, 0, e.count);
                 // Every frame buffered by this event is taken before it returns.
                 while (R_UART_FIFO.GetDataCount() >= 2)
                 {
@@ -34,7 +33,7 @@ namespace CyvoVia
                         R_UART_FIFO.Clear(1);
                         continue;
                     }
-                    ushort data_len = (ushort)(recvd_data[1]);
+                    ushort data_len = recvd_data[1];
                     // Waits until the full payload is buffered. The two header bytes were only peeked,
                     // so the count still includes them. A partial frame stays in the FIFO for the next
                     // receive event.
@@ -66,7 +65,7 @@ namespace CyvoVia
                         sample_data_tmp.phase = (Int16)(recvd_data[1] * 256 + recvd_data[2]);
                         // Big-endian distance in thousandths. For example, bytes 0x04 0xD2 give 1234,
                         // which is 1.234.
-                        sample_data_tmp.distance = (float)((recvd_data[3] * 256 + recvd_data[4])) / 1000.0f;
+                        sample_data_tmp.distance = (recvd_data[3] * 256 + recvd_data[4]) / 1000.0f;
                         // A 16-bit mantissa shifted left by the exponent in byte 7, then scaled. For
                         // example, 0x0001 with exponent 4 gives 16 / 10000 = 0.0016.
                         sample_data_tmp.recv_signal_intensity = ((recvd_data[5] * 256 + recvd_data[6]) << recvd_data[7]) / 10000.0f;
@@ -77,7 +76,7 @@ namespace CyvoVia
                         sample_data_tmp.frame_id = 0;
                         // The last argument is a record id (RID_*) that observers can use to tell
                         // events apart.
-                        notifyObservers(subEvent, sample_data_tmp, 0, RID_DISTANCE_DATA);
+                        notifyObservers(ISubjectEvent.ISubject_Event_DataRecvd, sample_data_tmp, 0, RID_DISTANCE_DATA);
                     }
                 }
             }
@@ -124,7 +123,7 @@ namespace CyvoVia
                 }
                 // Replies longer than 148 bytes would overflow the 150-byte copy buffer below. Any
                 // such error is caught and turned into an empty result.
-                ushort data_len = (ushort)header[0];
+                ushort data_len = header[0];
                 byte[] recvd_payload = new byte[data_len];
                 ret = transportObj.read(recvd_payload, 0, data_len, timeout_ms);
                 if (ret != data_len)
@@ -263,7 +262,7 @@ namespace CyvoVia
                 data.detection_mode = result[2];
                 data.afe_temp = result[0];
                 data.phase = (Int16)(result[1] * 256 + result[2]);
-                data.distance = (float)((result[3] * 256 + result[4])) / 1000.0f;
+                data.distance = (result[3] * 256 + result[4]) / 1000.0f;
                 data.recv_signal_intensity = ((result[5] * 256 + result[6]) << result[7]) / 10000.0f;
                 data.env_infrared_intensity = result[8];
                 data.accuracy_instruction = (ushort)(result[9] * 256 + result[10]);

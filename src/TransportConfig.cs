@@ -39,8 +39,8 @@ namespace CyvoVia
                         global.isuartObj = true;
                         //设置UART参数//
                         serial_port_conf_t conf_obj = new serial_port_conf_t();
-                        conf_obj.bauddRate = (System.Int32)115200;
-                        conf_obj.dataBits = (System.Byte)8;
+                        conf_obj.bauddRate = 115200;
+                        conf_obj.dataBits = 8;
                         conf_obj.parity = System.IO.Ports.Parity.None;
                         conf_obj.stopBit = System.IO.Ports.StopBits.One;
                         conf_obj.portName = cb_port.Text;
@@ -73,24 +73,24 @@ namespace CyvoVia
                         switch (global.can_baud_rate_str)
                         {
                             case "1M":
-                                cconf_obj.tBS1 = (byte)2;
-                                cconf_obj.tBS2 = (byte)1;
-                                cconf_obj.BRP = (byte)5;
+                                cconf_obj.tBS1 = 2;
+                                cconf_obj.tBS2 = 1;
+                                cconf_obj.BRP = 5;
                                 break;
                             case "500K":
-                                cconf_obj.tBS1 = (byte)13;
-                                cconf_obj.tBS2 = (byte)2;
-                                cconf_obj.BRP = (byte)3;
+                                cconf_obj.tBS1 = 13;
+                                cconf_obj.tBS2 = 2;
+                                cconf_obj.BRP = 3;
                                 break;
                             case "250K":
-                                cconf_obj.tBS1 = (byte)13;
-                                cconf_obj.tBS2 = (byte)2;
-                                cconf_obj.BRP = (byte)7;
+                                cconf_obj.tBS1 = 13;
+                                cconf_obj.tBS2 = 2;
+                                cconf_obj.BRP = 7;
                                 break;
                             case "125K":
-                                cconf_obj.tBS1 = (byte)13;
-                                cconf_obj.tBS2 = (byte)2;
-                                cconf_obj.BRP = (byte)15;
+                                cconf_obj.tBS1 = 13;
+                                cconf_obj.tBS2 = 2;
+                                cconf_obj.BRP = 15;
                                 break;
                             default:
                                 break;
@@ -395,8 +395,8 @@ namespace CyvoVia
             global.transportObj = new UARTTransportClass("UART");
             //设置UART参数//
             serial_port_conf_t conf_obj = new serial_port_conf_t();
-            conf_obj.bauddRate = (System.Int32)115200;
-            conf_obj.dataBits = (System.Byte)8;
+            conf_obj.bauddRate = 115200;
+            conf_obj.dataBits = 8;
             conf_obj.parity = System.IO.Ports.Parity.None;
             conf_obj.stopBit = System.IO.Ports.StopBits.One;
             //创建UART参数对象//
